@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using MimeKit;
 
 namespace GalvoLin.Src.Model.Mail {
     /// <summary>
@@ -12,6 +13,20 @@ namespace GalvoLin.Src.Model.Mail {
         public string FileName { get; set; }
         public string FileExt => Path.GetExtension(FileName).ToLower();
         public string LocalPath { get; set; }
+
+        /// <summary>
+        /// Takes the file name and decoded bytes of a received attachment; null for a part that is
+        /// not a file.
+        /// </summary>
+        public static AttachedFile Create(MimeEntity attachment) {
+            if (!(attachment is MimePart part) || string.IsNullOrEmpty(part.FileName) || part.Content == null) {
+                return null;
+            }
+            using (var stream = new MemoryStream()) {
+                part.Content.DecodeTo(stream);
+                return new AttachedFile { FileName = part.FileName, tempBuf = stream.ToArray() };
+            }
+        }
 
         public void Load() {
             try {
