@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace GalvoLin.Tests
+{
+    /// <summary>
+    /// Drives a dialog the way FormMain does (ShowDialog), acting on it once it is on screen, and
+    /// answers the message boxes it opens.
+    /// </summary>
+    public static class FormDriver
+    {
+        /// <summary>
+        /// Shows dlg modally, runs act when it is shown, and returns its DialogResult. If act leaves
+        /// the dialog open, it is closed with Cancel.
+        /// </summary>
+        public static DialogResult ShowDialog(Form dlg, Action act)
+        {
+            dlg.Shown += (s, e) =>
+            {
+                act();
+                if (dlg.Visible && dlg.DialogResult == DialogResult.None)
+                {
+                    dlg.DialogResult = DialogResult.Cancel;
+                }
+            };
+            return dlg.ShowDialog();
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// Runs act and answers every message box it opens (Mono's MessageBox form); returns their texts.
+        /// </summary>
+        public static List<string> AnswerMessageBoxes(Action act, DialogResult answer = DialogResult.OK)
+        {
+            var texts = new List<string>();
+            var before = Application.OpenForms.Cast<Form>().ToList();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var f in Application.OpenForms.Cast<Form>().Where(x => !before.Contains(x)).ToList())
+                {
+                    // Mono's message box draws its text itself and keeps it in msgbox_text.
+                    var field = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                    if (field == null)
+                    {
+                        continue;
+                    }
+                    texts.Add((string)field.GetValue(f));
+                    f.DialogResult = answer;
+                    f.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                act();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return texts;
+        }
+    }
+}
