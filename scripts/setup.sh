@@ -1,6 +1,7 @@
 #!/bin/bash
 # One-time setup on Debian, as root: Mono to run the net48 program and its tests, Xvfb for the
-# windows, a Japanese font. The .NET SDK (dotnet) builds; it is expected on PATH.
+# windows, a Japanese font, then the local mail servers. The .NET SDK (dotnet) builds; it is
+# expected on PATH.
 set -eu
 export DEBIAN_FRONTEND=noninteractive
 PKGS="mono-runtime libmono-system-windows-forms4.0-cil libmono-system-drawing4.0-cil
@@ -10,3 +11,5 @@ if ! dpkg -s $PKGS >/dev/null 2>&1; then
   apt-get install -y -q --no-install-recommends $PKGS >/dev/null 2>&1 ||
     { apt-get update -q >/dev/null && apt-get install -y -q --no-install-recommends $PKGS >/dev/null; }
 fi
+# The local mail servers (postfix SMTP :25, dovecot POP3 :110 on 127.0.0.1) for receiving and sending.
+"$(dirname "$0")/mailserver.sh"
