@@ -34,6 +34,40 @@ namespace GalvoLin.Tests
         }
 
         /// <summary>
+        /// Runs trigger and, once the first form it opens (e.g. a nested modal dialog) is on screen,
+        /// runs act on that form; closes it with Cancel if act leaves it open.
+        /// </summary>
+        public static void ActOnNewForm(Action trigger, Action<Form> act)
+        {
+            var before = Application.OpenForms.Cast<Form>().ToList();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => !before.Contains(x) && x.Visible);
+                if (f == null)
+                {
+                    return;
+                }
+                timer.Stop();
+                act(f);
+                if (f.Visible && f.DialogResult == DialogResult.None)
+                {
+                    f.DialogResult = DialogResult.Cancel;
+                }
+            };
+            timer.Start();
+            try
+            {
+                trigger();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>
         /// Runs act and answers every message box it opens (Mono's MessageBox form); returns their texts.
         /// </summary>
         public static List<string> AnswerMessageBoxes(Action act, DialogResult answer = DialogResult.OK)
