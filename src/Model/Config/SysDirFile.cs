@@ -86,7 +86,7 @@ namespace GalvoLin.Src.Model.Config
             string prod = Resources.ProductName;
             // The path lives in the user's roaming application-data folder under the names from
             // the resources.
-            return $"{Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)}\\{comp}\\{prod}";
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), comp, prod);
         }
     }
 }
