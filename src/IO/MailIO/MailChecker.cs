@@ -60,9 +60,9 @@ namespace GalvoLin.Src.IO.MailIO
             }
 
             OnNotifyMsg("データを保存しています・・・");
-            // Save() has already queued every CSV and mail-buffer write as Task.Run work by this
-            // point. The node, list and log saves inside it run synchronously before it returns.
-            Task.WhenAll(Save());
+            // Save() queues every CSV and mail-buffer write as Task.Run work; the node, list and log
+            // saves inside it run synchronously. The check waits here for the queued writes.
+            Task.WaitAll(Save().ToArray());
 
             // The last-update marker is touched only when at least one mail arrived, so an empty
             // check leaves the previous timestamp in place.
