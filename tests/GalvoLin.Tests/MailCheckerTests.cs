@@ -119,7 +119,8 @@ namespace GalvoLin.Tests
                 var bad = Paste(DataMail.Replace("HUB,0012-01,0B01", "HUB,0012-01,XB01"));
                 var other = new MailItem { Subject = "Hello", From = "someone@example.test", Body = "hi" };
                 var own = new MailItem { Subject = "Hello", From = "soltenia-00a1@example.test", Body = "hi" };
-                Check(Paste(DataMail), bad, other, own);
+                // A reading line too short for its time is skipped, not fatal.
+                Check(Paste(DataMail.Replace("01020950,202\r\n", "01020950,202\r\n1,2\r\n")), bad, other, own);
 
                 var sys = Sys.Instance;
                 Assert.Same(bad, sys.MailBufFail.GetEnum().Single());

@@ -95,7 +95,7 @@ namespace GalvoLin.Src.IO.DataMailIO {
         /// </summary>
         private static CsvLine ParseDataLine(TMLSection obj, string line) {
             string[] items = line.Split(',');
-            if (items.Length < 2) {
+            if (items.Length < 2 || items[0].Length < 8) {
                 return null;
             }
             var year = obj.Header.LastTime.Year.ToString();
