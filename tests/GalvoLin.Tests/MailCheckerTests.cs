@@ -16,7 +16,7 @@ namespace GalvoLin.Tests
     public class MailCheckerTests
     {
         // The two samples of README.md ("Mail formats"), as pasted for the clipboard command.
-        private const string DataMail =
+        internal const string DataMail =
             "SW101-SOLTENIA DataMail\r\n" +
             "soltenia-00a1@example.test\r\n" +
             "00A1,2025/01/02 10:00,60,0\r\n" +
@@ -36,12 +36,12 @@ namespace GalvoLin.Tests
             "01021000,203\r\n" +
             "ERR,0031+0012-01-04,0012-01-04C,0001\r\n";
 
-        private const string CameraMail =
+        internal const string CameraMail =
             "CAM 001A 2025/01/02 10:30:00\r\n" +
             "cam-001a@example.test\r\n" +
             "image attached\r\n";
 
-        private static MailItem Paste(string text) => new ClipBoardParser().Parse(text).Single();
+        internal static MailItem Paste(string text) => new ClipBoardParser().Parse(text).Single();
 
         private static void Check(params MailItem[] mails)
         {
