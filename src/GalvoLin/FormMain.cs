@@ -1688,7 +1688,7 @@ namespace GalvoLin
                 cStatusLabel.Text = string.Format("{0:HH:mm} {1}", DateTime.Now, smtp.ResultMsg);
 
                 // 送信に成功したら送信履歴に加える
-                if (smtp.Result == SmtpResult.Ok)
+                if (smtp.Result == SmtpResult.OK)
                 {
                     // このDTUの「その他メール」フォルダを開いて
                     if (!soltenia.MailBufOther.IsLoaded)
@@ -1751,7 +1751,7 @@ namespace GalvoLin
                     cStatusLabel.Text = string.Format("{0:HH:mm} {1}", DateTime.Now, smtp.ResultMsg);
 
                     // 送信に成功したら送信履歴に加える
-                    if (smtp.Result == SmtpResult.Ok)
+                    if (smtp.Result == SmtpResult.OK)
                     {
                         // このDTUの「その他メール」フォルダを開いて
                         if (!soltenia.MailBufOther.IsLoaded)
