@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using GalvoLin.Src.Enum;
 using GalvoLin.Src.Model.Config;
@@ -105,47 +104,26 @@ namespace GalvoLin.Tests
         [Fact]
         public void SysDirChangeSavesExistingFolderOnly()
         {
-            // The setting lives in the user's folder: keep what was there and put it back.
-            string file = (string)typeof(SysDirFile).GetMethod("GetFileName", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-            byte[] before = File.Exists(file) ? File.ReadAllBytes(file) : null;
-            string settingDir = Path.GetDirectoryName(file);
-            string companyDir = Path.GetDirectoryName(settingDir);
-            bool hadSettingDir = Directory.Exists(settingDir), hadCompanyDir = Directory.Exists(companyDir);
-            try
+            using (new SysDirFileScope())
+            using (var dir = new TempDir())
             {
-                using (var dir = new TempDir())
+                var missing = new FormSysDirChange();
+                FormDriver.ShowDialog(missing, () =>
                 {
-                    var missing = new FormSysDirChange();
-                    FormDriver.ShowDialog(missing, () =>
-                    {
-                        FormDriver.Find<TextBox>(missing, "txtDir").Text = Path.Combine(dir.Path, "none");
-                        Assert.Single(FormDriver.AnswerMessageBoxes(() => FormDriver.Find<Button>(missing, "btnOK").PerformClick()));
-                        Assert.True(missing.Visible);
-                    });
-                    Assert.Equal(DialogResult.Cancel, missing.DialogResult);
+                    FormDriver.Find<TextBox>(missing, "txtDir").Text = Path.Combine(dir.Path, "none");
+                    Assert.Single(FormDriver.AnswerMessageBoxes(() => FormDriver.Find<Button>(missing, "btnOK").PerformClick()));
+                    Assert.True(missing.Visible);
+                });
+                Assert.Equal(DialogResult.Cancel, missing.DialogResult);
 
-                    var dlg = new FormSysDirChange();
-                    FormDriver.ShowDialog(dlg, () =>
-                    {
-                        FormDriver.Find<TextBox>(dlg, "txtDir").Text = dir.Path;
-                        FormDriver.Find<Button>(dlg, "btnOK").PerformClick();
-                    });
-                    Assert.Equal(DialogResult.OK, dlg.DialogResult);
-                    Assert.Equal(dir.Path, SysDirFile.Load());
-                }
-            }
-            finally
-            {
-                if (before != null)
+                var dlg = new FormSysDirChange();
+                FormDriver.ShowDialog(dlg, () =>
                 {
-                    File.WriteAllBytes(file, before);
-                }
-                else
-                {
-                    File.Delete(file);
-                    if (!hadSettingDir) Directory.Delete(settingDir);
-                    if (!hadCompanyDir) Directory.Delete(companyDir);
-                }
+                    FormDriver.Find<TextBox>(dlg, "txtDir").Text = dir.Path;
+                    FormDriver.Find<Button>(dlg, "btnOK").PerformClick();
+                });
+                Assert.Equal(DialogResult.OK, dlg.DialogResult);
+                Assert.Equal(dir.Path, SysDirFile.Load());
             }
         }
 

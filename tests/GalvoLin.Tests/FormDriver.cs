@@ -34,6 +34,17 @@ namespace GalvoLin.Tests
         }
 
         /// <summary>
+        /// Finds a menu, toolbar or status-bar item by name in any ToolStrip of the form.
+        /// </summary>
+        public static T FindItem<T>(Control parent, string name) where T : ToolStripItem
+        {
+            IEnumerable<ToolStripItem> All(ToolStripItemCollection items) =>
+                items.Cast<ToolStripItem>().SelectMany(x => new[] { x }.Concat(x is ToolStripDropDownItem d ? All(d.DropDownItems) : Enumerable.Empty<ToolStripItem>()));
+            IEnumerable<Control> Controls(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
+            return (T)Controls(parent).OfType<ToolStrip>().SelectMany(x => All(x.Items)).Single(x => x.Name == name);
+        }
+
+        /// <summary>
         /// Runs trigger and, once the first form it opens (e.g. a nested modal dialog) is on screen,
         /// runs act on that form; closes it with Cancel if act leaves it open.
         /// </summary>
