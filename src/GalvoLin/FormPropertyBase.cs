@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using GalvoLin.Src.Model.Node;
+using GalvoLin.Src.Model.Csv;
 
 namespace GalvoLin
 {
@@ -71,7 +72,7 @@ namespace GalvoLin
         /// </summary>
         protected static string BattText(int value)
         {
-            return string.Format("{0:0.0}V", value / 10.0);
+            return CsvValueBatt.Create(value).DisplayText + "V";
         }
 
         /// <summary>

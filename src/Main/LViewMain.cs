@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GalvoLin.Src.Enum;
 using GalvoLin.Src.Model.Node;
+using GalvoLin.Src.Model.Csv;
 
 namespace GalvoLin.Src.Main
 {
@@ -241,7 +242,7 @@ namespace GalvoLin.Src.Main
         private static string GetBattText(int value)
         {
             if (value == 0) return "";
-            return string.Format("{0}.{1}V", value / 10, value % 10);
+            return CsvValueBatt.Create(value).DisplayText + "V";
         }
 
         private static string GetDateText(DateTime time)

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using GalvoLin.Src.IO.NetIO;
 using GalvoLin.Src.Model.Mail;
 using GalvoLin.Src.Model.Node;
+using GalvoLin.Src.Model.Csv;
 
 namespace GalvoLin.Src.Model.Other {
     /// <summary>
@@ -88,7 +89,7 @@ namespace GalvoLin.Src.Model.Other {
         }
 
         private static string GetBattText(int value) {
-            return string.Format("電池電圧: {0}.{1}V", value / 10, value % 10);
+            return "電池電圧: " + CsvValueBatt.Create(value).DisplayText + "V";
         }
 
         private static string JoinLines(string a, string b) {
