@@ -441,7 +441,7 @@ namespace GalvoLin
             // is cancelled.
             autoRecvTimer.IsLock = true;
 
-            FormSysDirChange dlg = new FormSysDirChange();
+            using FormSysDirChange dlg = new FormSysDirChange();
             dlg.ShowDialog(this);
             if (dlg.DialogResult != DialogResult.OK)
             {
@@ -501,7 +501,7 @@ namespace GalvoLin
 
         private void ShowPropertyCAMItem(CAMItem cam)
         {
-            FormPropertyCAM dlg = new FormPropertyCAM();
+            using FormPropertyCAM dlg = new FormPropertyCAM();
             dlg.SetProperty(cam);
             dlg.ShowDialog(this);
             if (dlg.DialogResult != DialogResult.OK)
@@ -549,7 +549,7 @@ namespace GalvoLin
         /// </summary>
         private void ShowPropertySOLTENIAItem(SOLTENIAItem soltenia)
         {
-            FormPropertySOLTENIA dlg = new FormPropertySOLTENIA();
+            using FormPropertySOLTENIA dlg = new FormPropertySOLTENIA();
             dlg.SetProperty(soltenia);
             dlg.ShowDialog(this);
             if (dlg.DialogResult != DialogResult.OK)
@@ -589,7 +589,7 @@ namespace GalvoLin
         /// </summary>
         private void ShowPropertyDTKItem(DTKItem dtk)
         {
-            FormPropertyDTK dlg = new FormPropertyDTK();
+            using FormPropertyDTK dlg = new FormPropertyDTK();
             dlg.SetProperty(dtk);
             dlg.ShowDialog(this);
             if (dlg.DialogResult != DialogResult.OK)
@@ -619,14 +619,14 @@ namespace GalvoLin
         /// </summary>
         private void ShowPropertyHUBItem(HUBItem hub)
         {
-            FormPropertyHUB dlg = new FormPropertyHUB();
+            using FormPropertyHUB dlg = new FormPropertyHUB();
             dlg.SetProperty(hub);
             dlg.ShowDialog(this);
         }
 
         private void ShowPropertyRPTItem(RPTItem rpt)
         {
-            FormPropertyRPT dlg = new FormPropertyRPT();
+            using FormPropertyRPT dlg = new FormPropertyRPT();
             dlg.SetProperty(rpt);
             dlg.ShowDialog(this);
             if (dlg.DialogResult != DialogResult.OK)
@@ -653,7 +653,7 @@ namespace GalvoLin
 
         private void ShowPropertyTMItem(TMItem tm)
         {
-            FormPropertyTM dlg = new FormPropertyTM();
+            using FormPropertyTM dlg = new FormPropertyTM();
             dlg.SetProperty(tm);
             dlg.ShowDialog(this);
             if (dlg.DialogResult != DialogResult.OK)
@@ -904,7 +904,7 @@ namespace GalvoLin
             AppConfig config = new AppConfig(Sys.Instance.SysDir);
             WriteAppConfig(config);
 
-            FormSOLTENIAOrder dlg = new FormSOLTENIAOrder(config);
+            using FormSOLTENIAOrder dlg = new FormSOLTENIAOrder(config);
             dlg.ShowDialog(this);
             if (dlg.DialogResult == DialogResult.OK)
             {
@@ -943,7 +943,7 @@ namespace GalvoLin
             TMItem item = cTViewMain.SelectedTMItem;
 
             // ダイアログを開いて
-            FormDataSDCard dlg = new FormDataSDCard(item, LastDrive);
+            using FormDataSDCard dlg = new FormDataSDCard(item, LastDrive);
             dlg.ShowDialog(this);
             if (dlg.DialogResult != DialogResult.OK)
             {
@@ -1056,7 +1056,7 @@ namespace GalvoLin
             CsvBufNama csvBuf = cGViewMain.AttachedCsvBuf as CsvBufNama;
 
             // ダイアログを開いて
-            FormDataImport dlg = new FormDataImport(csvBuf);
+            using FormDataImport dlg = new FormDataImport(csvBuf);
             dlg.ShowDialog(this);
             if (dlg.DialogResult == DialogResult.OK)
             {
@@ -1165,6 +1165,7 @@ namespace GalvoLin
                     });
                     cStatusLabel.Text = msg;
                 }
+                dlg.Dispose();
             }
 
             // 終了
@@ -1421,7 +1422,7 @@ namespace GalvoLin
 
             autoRecvTimer.IsLock = true;
 
-            FormMailForward dlg = new FormMailForward(mails.Length);
+            using FormMailForward dlg = new FormMailForward(mails.Length);
             dlg.ShowDialog(this);
             if (dlg.DialogResult == DialogResult.OK)
             {
@@ -1474,7 +1475,7 @@ namespace GalvoLin
             autoRecvTimer.IsLock = true;
 
             // OKだったら保存する
-            FormMailEdit dlg = new FormMailEdit();
+            using FormMailEdit dlg = new FormMailEdit();
             dlg.SetProperty(mail);
             dlg.ShowDialog(this);
             if (dlg.DialogResult == DialogResult.OK)
@@ -1583,7 +1584,7 @@ namespace GalvoLin
 
                     // ソートして保存して
                     buf.Sort();
-                    buf.Save(false);
+                    buf.Save(true);
                 });
 
                 // もう一度表示させる
@@ -1669,7 +1670,7 @@ namespace GalvoLin
             SOLTENIAItem soltenia = cTViewMain.GetParentSOLTENIAItem();
 
             // ダイアログを開く
-            FormRmtInterval dlg = new FormRmtInterval(soltenia);
+            using FormRmtInterval dlg = new FormRmtInterval(soltenia);
             dlg.ShowDialog(this);
             if (dlg.DialogResult == DialogResult.OK)
             {
@@ -1732,7 +1733,7 @@ namespace GalvoLin
             else
             {
                 // ダイアログを開く
-                FormRmtKoki dlg = new FormRmtKoki(soltenia);
+                using FormRmtKoki dlg = new FormRmtKoki(soltenia);
                 dlg.ShowDialog(this);
                 if (dlg.DialogResult == DialogResult.OK)
                 {
@@ -1780,7 +1781,7 @@ namespace GalvoLin
         {
             autoRecvTimer.IsLock = true;
 
-            FormMailAccount dlg = new FormMailAccount();
+            using FormMailAccount dlg = new FormMailAccount();
             dlg.ShowDialog(this);
 
             autoRecvTimer.IsLock = false;
@@ -1791,7 +1792,7 @@ namespace GalvoLin
         {
             autoRecvTimer.IsLock = true;
 
-            FormAlertConfig dlg = new FormAlertConfig(cImageList);
+            using FormAlertConfig dlg = new FormAlertConfig(cImageList);
             dlg.ShowDialog(this);
 
             autoRecvTimer.IsLock = false;
@@ -1802,7 +1803,7 @@ namespace GalvoLin
         {
             autoRecvTimer.IsLock = true;
 
-            FormCameraConfig dlg = new FormCameraConfig(OrderType, cImageList);
+            using FormCameraConfig dlg = new FormCameraConfig(OrderType, cImageList);
             dlg.ShowDialog(this);
             if (dlg.DialogResult != DialogResult.OK)
             {
@@ -1821,7 +1822,7 @@ namespace GalvoLin
             AppConfig config = new AppConfig(Sys.Instance.SysDir);
             WriteAppConfig(config);
 
-            FormAppConfig dlg = new FormAppConfig(config);
+            using FormAppConfig dlg = new FormAppConfig(config);
             dlg.ShowDialog(this);
             if (dlg.DialogResult == DialogResult.OK)
             {
@@ -1891,7 +1892,7 @@ namespace GalvoLin
             DebugLog.Write("cMenuHelpAbout_Click()");
             autoRecvTimer.IsLock = true;
 
-            FormAbout dlg = new FormAbout();
+            using FormAbout dlg = new FormAbout();
             dlg.ShowDialog();
 
             autoRecvTimer.IsLock = false;

@@ -364,7 +364,7 @@ namespace GalvoLin
             if (!(cLView.FocusedItem is ListViewTMItem focusItem))
             { return; }
 
-            var child = new FormRmtIntervalEdit(focusItem);
+            using var child = new FormRmtIntervalEdit(focusItem);
             child.ShowDialog(this);
             // Only OK copies the edited values back; cancel leaves the row as it was.
             if (child.DialogResult == DialogResult.OK)

@@ -21,7 +21,8 @@ namespace GalvoLin
                 string sysDir = SysDirFile.Load();
                 if (sysDir == "")
                 {
-                    if (new FormSysDirChange().ShowDialog() != DialogResult.OK)
+                    using var dlg = new FormSysDirChange();
+                    if (dlg.ShowDialog() != DialogResult.OK)
                     {
                         return;
                     }

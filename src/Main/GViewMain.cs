@@ -318,7 +318,7 @@ namespace GalvoLin.Src.Main
             {
                 GoToUIThread(new Action(() =>
                 {
-                    cache.Rows.RemoveAt(index);
+                    cache.Rows.Remove(cache.DefaultView[index].Row);
                 }));
             }
         }

@@ -4,8 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using GalvoLin.Src.Enum;
+using GalvoLin.Src.IO.MailIO;
 using GalvoLin.Src.Main;
 using GalvoLin.Src.Model.Config;
+using GalvoLin.Src.Model.Mail;
 using GalvoLin.Src.Model.Node;
 using GalvoLin.Src.Model.Other;
 using Xunit;
@@ -76,6 +79,88 @@ namespace GalvoLin.Tests
                     Assert.Contains(AllNodes(FormDriver.Find<TViewMain>(form, "cTViewMain").Nodes), x => x.Text.StartsWith("SOLTENIA [00A1]"));
                 });
                 Assert.EndsWith("1件のメールを処理しました", status);
+            }
+        }
+
+        [Fact]
+        public void AlertConfigClosedAfterARefusedAddressIsDisposedAtOnce()
+        {
+            // A closed dialog left to the finalizer is disposed on the finalizer thread, which
+            // kills the program under Mono.
+            using (var dir = new TempDir())
+            {
+                Sys.Init(dir.Path);
+                var form = new FormMain();
+                Form dialog = null;
+                List<string> texts = null;
+                FormDriver.ShowDialog(form, () =>
+                    FormDriver.ActOnNewForm(() => FormDriver.FindItem<ToolStripMenuItem>(form, "cMenuConfigAlert").PerformClick(), f =>
+                    {
+                        dialog = f;
+                        texts = FormDriver.AnswerMessageBoxes(() => FormDriver.Find<Button>(f, "btnAdd").PerformClick());
+                    }));
+                Assert.Equal(new[] { "メールアドレスを入力してください。" }, texts);
+                Assert.True(dialog.IsDisposed);
+            }
+        }
+
+        private static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+
+        [Fact]
+        public void MailSortMenuSavesTheBoxInSendDateOrder()
+        {
+            using (var dir = new TempDir())
+            {
+                Sys.Init(dir.Path);
+                foreach (var day in new[] { 3, 1, 2 })
+                {
+                    Sys.Instance.MailBufOther.Add(new MailItem { MailType = MailType.Recv, From = "a@example.test", Subject = "03-0" + day, SendTime = new DateTimeOffset(2025, 3, day, 9, 0, 0, TimeSpan.Zero) });
+                }
+                Sys.Instance.MailBufOther.Save();
+                var form = new FormMain();
+                FormDriver.ShowDialog(form, () =>
+                {
+                    var tree = FormDriver.Find<TViewMain>(form, "cTViewMain");
+                    tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(x => x.Text.StartsWith("その他メール"));
+                    var list = FormDriver.Find<LViewMail>(form, "cLViewMail");
+                    var sort = FormDriver.FindItem<ToolStripMenuItem>(form, "cMenuMailSort");
+                    WaitFor(() => sort.Enabled);
+                    FormDriver.AnswerMessageBoxes(() => sort.PerformClick(), DialogResult.Yes);
+                    WaitFor(() => sort.Enabled);
+                });
+                var saved = new MailBuf(dir.Path, "MailOther");
+                saved.Load();
+                Assert.Equal(new[] { "03-01", "03-02", "03-03" }, saved.GetEnum().Select(x => x.Subject));
+            }
+        }
+
+        [Fact]
+        public void PastedDataMailIsListedInItsBoxWithItsSender()
+        {
+            using (var dir = new TempDir())
+            {
+                Sys.Init(dir.Path);
+                var checker = new MailChecker(Sys.Instance);
+                checker.NotifyMsg += (s, e) => { };
+                checker.ExecCheck(new ClipBoardParser().Parse(MailCheckerTests.DataMail), System.Threading.CancellationToken.None);
+                var form = new FormMain();
+                string sender = null;
+                FormDriver.ShowDialog(form, () =>
+                {
+                    var tree = FormDriver.Find<TViewMain>(form, "cTViewMain");
+                    tree.SelectedNode = AllNodes(tree.Nodes).Single(x => x.Text.StartsWith("処理済みメール") && x.Parent.Text.StartsWith("SOLTENIA [00A1]"));
+                    var list = FormDriver.Find<LViewMail>(form, "cLViewMail");
+                    WaitFor(() => list.Items.Count == 1);
+                    sender = list.Items.Cast<ListViewItem>().SingleOrDefault()?.SubItems[1].Text;
+                });
+                Assert.Equal("soltenia-00a1@example.test", sender);
             }
         }
     }

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using GalvoLin.Src.Enum;
 using GalvoLin.Src.Main;
+using GalvoLin.Src.Model.Csv;
 using GalvoLin.Src.Model.Node;
 using GalvoLin.Src.Model.Other;
 using Xunit;
@@ -150,6 +151,37 @@ namespace GalvoLin.Tests
                     Assert.False(dlg.Visible);
                     Assert.False(dlg.IsDisposed);
                 }
+            }
+        }
+
+        [Fact]
+        public void GridDeleteRemovesTheBufferRowAfterAnOlderLineWasAdded()
+        {
+            using (var dir = new TempDir())
+            using (var form = new Form())
+            {
+                Sys.Init(dir.Path);
+                CsvLine Line(int hour, int minute) => new CsvLine(new DateTime(2025, 1, 2, hour, minute, 0), new CsvValue[] { CsvValueNama.Create(minute) });
+                var file = System.IO.Path.Combine(dir.Path, "NamaData.csv");
+                var saved = new CsvBufNama { FileName = file };
+                saved.AddRange(new[] { Line(9, 40), Line(9, 50), Line(10, 0) });
+                saved.Save();
+                var buf = new CsvBufNama { FileName = file };
+                var grid = new GViewMain { AllowUserToAddRows = false };
+                form.Controls.Add(grid);
+                grid.Init();
+                form.Show();
+                var attach = grid.AttachAsync(buf, System.Threading.CancellationToken.None);
+                while (!attach.IsCompleted)
+                {
+                    Application.DoEvents();
+                }
+
+                buf.AddRange(new[] { Line(7, 0) });
+                buf.DelRange(new[] { 0 });
+
+                Assert.Equal(new[] { "09:40", "09:50", "10:00" },
+                    grid.Rows.Cast<DataGridViewRow>().Select(x => ((DateTime)x.Cells[0].Value).ToString("HH:mm")));
             }
         }
     }

@@ -76,6 +76,7 @@ namespace GalvoLin.Src.IO.MailIO
             {
                 Subject = subject,
                 From = from,
+                MailType = Enum.MailType.Recv,
                 Body = sb.ToString(),
             };
         }
