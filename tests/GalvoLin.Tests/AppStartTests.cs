@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using GalvoLin.Src.Enum;
-using GalvoLin.Src.IO.MailIO;
 using GalvoLin.Src.Main;
 using GalvoLin.Src.Model.Config;
 using GalvoLin.Src.Model.Mail;
@@ -70,11 +69,7 @@ namespace GalvoLin.Tests
                 {
                     var label = FormDriver.FindItem<ToolStripStatusLabel>(form, "cStatusLabel");
                     FormDriver.FindItem<ToolStripMenuItem>(form, "cMenuMailRecv").PerformClick();
-                    for (int i = 0; i < 600 && !label.Text.Contains("件のメールを処理しました"); i++)
-                    {
-                        Application.DoEvents();
-                        System.Threading.Thread.Sleep(50);
-                    }
+                    WaitFor(() => label.Text.Contains("件のメールを処理しました"));
                     status = label.Text;
                     Assert.Contains(AllNodes(FormDriver.Find<TViewMain>(form, "cTViewMain").Nodes), x => x.Text.StartsWith("SOLTENIA [00A1]"));
                 });
@@ -106,7 +101,7 @@ namespace GalvoLin.Tests
 
         private static void WaitFor(Func<bool> done)
         {
-            for (int i = 0; i < 200 && !done(); i++)
+            for (int i = 0; i < 600 && !done(); i++)
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(50);
@@ -147,9 +142,7 @@ namespace GalvoLin.Tests
             using (var dir = new TempDir())
             {
                 Sys.Init(dir.Path);
-                var checker = new MailChecker(Sys.Instance);
-                checker.NotifyMsg += (s, e) => { };
-                checker.ExecCheck(new ClipBoardParser().Parse(MailCheckerTests.DataMail), System.Threading.CancellationToken.None);
+                MailCheckerTests.Check(MailCheckerTests.Paste(MailCheckerTests.DataMail));
                 var form = new FormMain();
                 string sender = null;
                 FormDriver.ShowDialog(form, () =>

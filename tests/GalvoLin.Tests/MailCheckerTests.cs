@@ -43,7 +43,7 @@ namespace GalvoLin.Tests
 
         internal static MailItem Paste(string text) => new ClipBoardParser().Parse(text).Single();
 
-        private static void Check(params MailItem[] mails)
+        internal static void Check(params MailItem[] mails)
         {
             var checker = new MailChecker(Sys.Instance);
             checker.NotifyMsg += (s, e) => { };
