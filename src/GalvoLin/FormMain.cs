@@ -2892,8 +2892,9 @@ namespace GalvoLin
             if (value)
             {
                 // Passing true to GetSystemMenu restores the default system menu, which brings the
-                // removed entry back.
-                DrawMenuBar(GetSystemMenu(this.Handle, true)); // Show
+                // removed entry back. DrawMenuBar takes the window handle.
+                GetSystemMenu(this.Handle, true);
+                DrawMenuBar(this.Handle); // Show
             }
             else
             {
@@ -2901,7 +2902,7 @@ namespace GalvoLin
                 // With flags of 0, RemoveMenu finds the item by command id rather than by
                 // position. The change is made to this window's own copy of the system menu.
                 RemoveMenu(menu, 0xF060, 0x0);
-                DrawMenuBar(menu); // Hide       
+                DrawMenuBar(this.Handle); // Hide       
             }
         }
 

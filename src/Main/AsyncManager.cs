@@ -40,10 +40,11 @@ namespace GalvoLin.Src.Main {
         }
 
         /// <summary>
-        /// Each call replaces the source, so Cancel and the dialog's cancel button only affect the
-        /// latest token; the token also cancels on its own after 55 minutes.
+        /// Each call disposes and replaces the source, so Cancel and the dialog's cancel button only
+        /// affect the latest token; the token also cancels on its own after 55 minutes.
         /// </summary>
         public CancellationToken GetCancellationToken() {
+            this.cancelSrc?.Dispose();
             this.cancelSrc = new CancellationTokenSource();
             this.cancelSrc.CancelAfter(TimeSpan.FromMinutes(55));
             return cancelSrc.Token;
@@ -65,15 +66,17 @@ namespace GalvoLin.Src.Main {
                 this.progDlg.Show(this.ownerFrm);
             }
 
-            task = Task.Run(act);
-            // If the job throws, the dialog stays open and AsyncChanged(false) is never raised.
-            await task;
+            try {
+                task = Task.Run(act);
+                // If the job throws, the dialog is still hidden and AsyncChanged(false) raised.
+                await task;
+            } finally {
+                if (this.IsUseProgress) {
+                    this.progDlg.Hide();
+                }
 
-            if (this.IsUseProgress) {
-                this.progDlg.Hide();
+                OnAsyncChanged(false);
             }
-
-            OnAsyncChanged(false);
         }
 
         /// <summary>
@@ -88,14 +91,16 @@ namespace GalvoLin.Src.Main {
                 this.progDlg.Show(this.ownerFrm);
             }
 
-            task = funcAsync();
-            await task;
+            try {
+                task = funcAsync();
+                await task;
+            } finally {
+                if (this.IsUseProgress) {
+                    this.progDlg.Hide();
+                }
 
-            if (this.IsUseProgress) {
-                this.progDlg.Hide();
+                OnAsyncChanged(false);
             }
-
-            OnAsyncChanged(false);
         }
 
         public event EventHandler<AsyncManagerEventArgs> AsyncChanged;

@@ -152,8 +152,9 @@ namespace GalvoLin.Src.Main
                 {
                     if (Items.Count > 0)
                     {
-                        //フォーカスアイテムを選択状態とース
-                        ListViewItem li = FocusedItem;
+                        //フォーカスアイテムを選択状態とース（フォーカスが削除済みなら最後のアイテム）
+                        ListViewItem li = FocusedItem ?? Items[Items.Count - 1];
+                        li.Focused = true;
                         li.EnsureVisible();
                         li.Selected = true;
                     }
@@ -267,11 +268,11 @@ namespace GalvoLin.Src.Main
             try
             {
                 using (var fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
+                using (var image = Image.FromStream(fs))
                 {
-                    // The stream is closed when the using block exits, and GDI+ images loaded from
-                    // a stream generally need that stream to stay open. The returned image may
-                    // therefore fail later when it is drawn.
-                    return Image.FromStream(fs);
+                    // GDI+ images loaded from a stream need that stream to stay open, so a copy
+                    // that does not is returned, and the file is not kept open.
+                    return new Bitmap(image);
                 }
             }
             catch (Exception)

@@ -55,11 +55,12 @@ namespace GalvoLin.Src.Main
         }
 
         /// <summary>
-        /// カメラとSOLTENIAを表示する
+        /// カメラとSOLTENIAを表示する（Attach 前は何もしない：起動時のツリーのルート選択）
         /// </summary>
         public void ShowAll()
         {
             filter = null;
+            if (sys == null) return;
             ShowItems(sys.CAMItems.GetEnum().Cast<object>().Concat(sys.SOLTENIAItems.GetEnum()));
         }
 

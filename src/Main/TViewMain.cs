@@ -292,12 +292,13 @@ namespace GalvoLin.Src.Main
             }
 
             ExpandAll();
+            bool isRootSelected = SelectedNode == itemRoot;
             SelectedNode = itemRoot;
             itemRoot.EnsureVisible();
             // The root is selected again, and the select handling is called directly in case
             // SelectedNode was already the root. Without that call no AfterSelect would be raised,
             // and the select and leave listeners would never learn that the tree was rebuilt.
-            OnAfterSelect(new TreeViewEventArgs(itemRoot));
+            if (isRootSelected) OnAfterSelect(new TreeViewEventArgs(itemRoot));
         }
         #endregion
         #region Public Method - Function
@@ -572,9 +573,10 @@ namespace GalvoLin.Src.Main
                 TVNodeHUBItem node = sender as TVNodeHUBItem;
                 // The node is detached from its old parent before the new parent is looked up. For
                 // a HUB path, FindParentTVNode returns null when the SOLTENIA or DTK is missing, and in
-                // that case AddSort fails on the null parent.
+                // that case the node stays out of the tree, as a HUB added there would.
                 node.Remove();
                 TVNodeBase nodePar = FindParentTVNode(e.After);
+                if (nodePar == null) return;
                 AddSort(nodePar, node); nodePar.Expand();
             });
         }
@@ -656,6 +658,7 @@ namespace GalvoLin.Src.Main
             {
                 TVNodeCAMItem node = new TVNodeCAMItem(item, base.Font);
                 AddSort(parent, node);
+                node.CAMItemNameChanged += TVNodeCAMItem_CAMItemNameChanged;
             }
             foreach (SOLTENIAItem item in solteniaItems.GetEnum())
             {
@@ -798,10 +801,12 @@ namespace GalvoLin.Src.Main
         /// <summary>
         /// SOLTENIA, DTK and RPT items are found by exact type through their SOLTENIA node. Any other
         /// SW101Base is treated as a HUB and looked up either under its DTK or directly under its
-        /// SOLTENIA. Any missing link along the way returns null.
+        /// SOLTENIA. Any missing link along the way returns null, and so does a null item (the parent
+        /// of a HUB whose DTK is not in the list).
         /// </summary>
         private TVNodeBase GetTVNode(SW101Base item)
         {
+            if (item == null) return null;
             TVNodeSOLTENIAItem nodeSOLTENIA = GetTVNodeDirRoot().GetTVNodeSOLTENIAItem(item.LinkPath.DTUID);
             if (nodeSOLTENIA == null) return null;
             if (item.GetType() == typeof(SOLTENIAItem))

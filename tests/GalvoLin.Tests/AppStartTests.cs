@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using GalvoLin.Src.Enum;
 using GalvoLin.Src.Main;
@@ -38,15 +39,19 @@ namespace GalvoLin.Tests
                 SysDirFile.Save(dir.Path);
 
                 TreeNode logger = null;
+                bool autoRecvLocked = true;
                 var main = typeof(FormMain).Assembly.GetType("GalvoLin.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
                 FormDriver.ActOnNewForm(() => main.Invoke(null, null), f =>
                 {
                     Assert.IsType<FormMain>(f);
                     logger = AllNodes(FormDriver.Find<TViewMain>(f, "cTViewMain").Nodes).Single(x => x.Text.StartsWith("CH1:[000123]"));
+                    autoRecvLocked = ((AutoRecvTimer)typeof(FormMain).GetField("autoRecvTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).IsLock;
                     f.Close();
                 });
 
                 Assert.StartsWith("SOLTENIA [00A1]", logger.Parent.Text);
+                // The root shown at start leaves the automatic receive free to run.
+                Assert.False(autoRecvLocked);
                 Assert.True(File.Exists(Path.Combine(dir.Path, "_AppConfig.xml")));
                 Assert.True(File.Exists(Path.Combine(dir.Path, "_WndConfig.xml")));
                 var logs = new LogList(dir.Path);
@@ -108,17 +113,25 @@ namespace GalvoLin.Tests
             }
         }
 
+        /// <summary>
+        /// Stores one mail a day of March 2025 in the shared other box, subject "03-0{day}".
+        /// </summary>
+        private static void SaveOtherMails(params int[] days)
+        {
+            foreach (var day in days)
+            {
+                Sys.Instance.MailBufOther.Add(new MailItem { MailType = MailType.Recv, From = "a@example.test", Subject = "03-0" + day, SendTime = new DateTimeOffset(2025, 3, day, 9, 0, 0, TimeSpan.Zero) });
+            }
+            Sys.Instance.MailBufOther.Save();
+        }
+
         [Fact]
         public void MailSortMenuSavesTheBoxInSendDateOrder()
         {
             using (var dir = new TempDir())
             {
                 Sys.Init(dir.Path);
-                foreach (var day in new[] { 3, 1, 2 })
-                {
-                    Sys.Instance.MailBufOther.Add(new MailItem { MailType = MailType.Recv, From = "a@example.test", Subject = "03-0" + day, SendTime = new DateTimeOffset(2025, 3, day, 9, 0, 0, TimeSpan.Zero) });
-                }
-                Sys.Instance.MailBufOther.Save();
+                SaveOtherMails(3, 1, 2);
                 var form = new FormMain();
                 FormDriver.ShowDialog(form, () =>
                 {
@@ -133,6 +146,60 @@ namespace GalvoLin.Tests
                 var saved = new MailBuf(dir.Path, "MailOther");
                 saved.Load();
                 Assert.Equal(new[] { "03-01", "03-02", "03-03" }, saved.GetEnum().Select(x => x.Subject));
+            }
+        }
+
+        [Fact]
+        public void MailDeleteMenuRemovesTheFocusedMailAndSelectsOneThatRemains()
+        {
+            using (var dir = new TempDir())
+            {
+                Sys.Init(dir.Path);
+                SaveOtherMails(1, 2, 3);
+                var form = new FormMain();
+                string[] selected = null;
+                FormDriver.ShowDialog(form, () =>
+                {
+                    var tree = FormDriver.Find<TViewMain>(form, "cTViewMain");
+                    tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(x => x.Text.StartsWith("その他メール"));
+                    var list = FormDriver.Find<LViewMail>(form, "cLViewMail");
+                    var del = FormDriver.FindItem<ToolStripMenuItem>(form, "cMenuMailDel");
+                    // The newest mail is selected and focused once the box is shown.
+                    WaitFor(() => del.Enabled && list.FocusedItem?.Text == "03-03");
+                    FormDriver.AnswerMessageBoxes(() => del.PerformClick(), DialogResult.Yes);
+                    WaitFor(() => del.Enabled);
+                    selected = list.SelectedItems.Cast<ListViewItem>().Select(x => x.Text).ToArray();
+                });
+                var saved = new MailBuf(dir.Path, "MailOther");
+                saved.Load();
+                Assert.Equal(new[] { "03-01", "03-02" }, saved.GetEnum().Select(x => x.Subject));
+                Assert.Equal(new[] { "03-02" }, selected);
+            }
+        }
+
+        [Fact]
+        public void BackgroundJobThatThrowsStillEndsTheBusyState()
+        {
+            using (var dir = new TempDir())
+            {
+                Sys.Init(dir.Path);
+                var form = new FormMain();
+                FormDriver.ShowDialog(form, () =>
+                {
+                    var man = (AsyncManager)typeof(FormMain).GetField("asyncMan", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    man.IsUseProgress = true;
+                    var recv = FormDriver.FindItem<ToolStripMenuItem>(form, "cMenuMailRecv");
+                    void Run(Func<Task> job)
+                    {
+                        var run = job();
+                        WaitFor(() => run.IsCompleted);
+                        Assert.True(run.IsFaulted);
+                        Assert.True(recv.Enabled);
+                        Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), x => x is FormProgress && x.Visible);
+                    }
+                    Run(() => man.RunAsync(new Action(() => throw new IOException())));
+                    Run(() => man.RunAsync(new Func<Task>(() => Task.FromException(new IOException()))));
+                });
             }
         }
 

@@ -26,6 +26,7 @@ namespace GalvoLin.Tests
 
                 Assert.Equal(2, loaded.Count);
                 Assert.Equal(3, loaded.Cols);
+                Assert.Equal(new DateTime(2025, 1, 1, 0, 10, 0), loaded.LastTimestamp);
                 Assert.Equal(new DateTime(2025, 1, 1, 0, 0, 0), loaded.GetFirst().Timestamp);
                 Assert.Equal(11, loaded.GetFirst().Values[0].Value);
                 Assert.True(loaded.GetFirst().Values[1].IsOver);

@@ -119,13 +119,15 @@ namespace GalvoLin.Tests
                 var bad = Paste(DataMail.Replace("HUB,0012-01,0B01", "HUB,0012-01,XB01"));
                 var other = new MailItem { Subject = "Hello", From = "someone@example.test", Body = "hi" };
                 var own = new MailItem { Subject = "Hello", From = "soltenia-00a1@example.test", Body = "hi" };
+                // A received message without a From header has no sender.
+                var anonymous = new MailItem(new MimeMessage { Subject = "Hello", Body = new TextPart("plain") { Text = "hi" } });
                 // A reading line too short for its time is skipped, not fatal.
-                Check(Paste(DataMail.Replace("01020950,202\r\n", "01020950,202\r\n1,2\r\n")), bad, other, own);
+                Check(Paste(DataMail.Replace("01020950,202\r\n", "01020950,202\r\n1,2\r\n")), bad, other, own, anonymous);
 
                 var sys = Sys.Instance;
                 Assert.Same(bad, sys.MailBufFail.GetEnum().Single());
                 Assert.Equal(1, LogCount(LogType.MailErr));
-                Assert.Same(other, sys.MailBufOther.GetEnum().Single());
+                Assert.Equal(new[] { other, anonymous }, sys.MailBufOther.GetEnum());
                 var sol = sys.SOLTENIAItems.GetItem(0xA1);
                 Assert.Same(own, sol.MailBufOther.GetEnum().Single());
                 Assert.Single(sol.MailBufRecv.GetEnum());
@@ -202,6 +204,11 @@ namespace GalvoLin.Tests
                 Check(CameraJpegMail("CAM 001A", sent.AddMinutes(10), jpeg));
                 Assert.Equal(new DateTime(2025, 1, 2, 10, 50, 0), cam.LastUpdate);
                 Assert.Equal(new[] { "001A.250102103200.jpg", "001A.250102105000.jpg" }, images());
+
+                // Two mails sent in the same second keep their own attachment files.
+                var other = new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 9 };
+                Check(CameraJpegMail("CAM 001A", sent.AddMinutes(20), jpeg), CameraJpegMail("CAM 001A", sent.AddMinutes(20), other));
+                Assert.Equal(new[] { jpeg, other }, cam.MailBufRecv.GetEnum().Skip(4).Select(x => File.ReadAllBytes(x.AttachedFiles.Single().LocalPath)));
             }
         }
 

@@ -96,6 +96,19 @@ namespace GalvoLin.Tests
                     tree.Nodes[0].Nodes.Cast<TreeNode>().Select(x => x.Text));
                 Assert.Equal(new[] { "DTK [0012] East", "処理済みメール (0)", "その他メール (0)" },
                     tree.Nodes[0].Nodes[2].Nodes.Cast<TreeNode>().Select(x => x.Text));
+
+                // A HUB relinked onto a DTK that has no node leaves the tree, as one added there
+                // would, and its loggers go to the unlinked folder.
+                var hubs = sys.SOLTENIAItems.GetItem(0xA1).HUBItems;
+                hubs.GetItem(0x300).LinkPath.LinkTo(new LinkPath(0xA1, 0x99, 1));
+                hubs.Add(hubs.CreateItem(0x301, new LinkPath(0xA1, 0x98, 1)));
+                Assert.Empty(tree.Nodes[0].Nodes[2].Nodes[0].Nodes);
+                Assert.Equal(2, tree.Nodes[1].Nodes.Count);
+                // The next start builds the tree without them as well.
+                var again = new TViewMain();
+                form.Controls.Add(again);
+                again.Attach(sys);
+                Assert.Empty(again.Nodes[0].Nodes[1].Nodes[0].Nodes);
             }
         }
 

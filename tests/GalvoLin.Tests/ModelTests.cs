@@ -62,6 +62,29 @@ namespace GalvoLin.Tests
         }
 
         [Fact]
+        public void DeviceListFilesThatCannotBeReadAreNotOverwritten()
+        {
+            using (var dir = new TempDir())
+            {
+                var files = new[] { "CAMList.xml", "SOLTENIAList.xml", "TMList.xml" }.Select(x => Path.Combine(dir.Path, x)).ToArray();
+                foreach (var file in files)
+                {
+                    File.WriteAllText(file, "<List><Item>");
+                }
+                Sys.Init(dir.Path);
+                var sys = Sys.Instance;
+                sys.CAMItems.Add(sys.CAMItems.CreateItem(0x10));
+                sys.CAMItems.Save();
+                sys.SOLTENIAItems.Add(sys.SOLTENIAItems.CreateItem(0xA1));
+                sys.SOLTENIAItems.Save();
+                sys.TMItems.Add(sys.TMItems.CreateItem(123, ""));
+                sys.TMItems.Save();
+
+                Assert.All(files, x => Assert.Equal("<List><Item>", File.ReadAllText(x)));
+            }
+        }
+
+        [Fact]
         public void RelinkingALoggerUnlinksTheOtherHolderAndRaisesLinkChanged()
         {
             using (var dir = new TempDir())

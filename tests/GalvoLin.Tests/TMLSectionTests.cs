@@ -35,8 +35,13 @@ namespace GalvoLin.Tests
         }
 
         [Fact]
-        public void BadHeaderGivesNull()
+        public void BadSectionLineOrHeaderGivesNull()
         {
+            // A serial that is only a block letter.
+            Assert.Null(TMLSection.Create(
+                "TML,0012-01-03,1.02,118,A\r\n" +
+                "24123123302501010010010M0000302\r\n" +
+                "12312340,125,126\r\n"));
             Assert.Null(TMLSection.Create(
                 "TML,0012-01-03,1.02,118,000123\r\n" +
                 "2412312330250101001001XM0000302\r\n" +

@@ -63,8 +63,8 @@ namespace GalvoLin.Src.IO.DataMailIO {
         }
         protected static int ParseSerialNum(string text) {
             // A trailing non-digit block letter is dropped before parsing, so "123A" becomes 123;
-            // an empty string throws here.
-            if (!char.IsNumber(text, text.Length - 1)) {
+            // an empty string throws SectionParseException.
+            if (text.Length > 0 && !char.IsNumber(text, text.Length - 1)) {
                 text = text.Substring(0, text.Length - 1);// A,B の除去
             }
             int ret;

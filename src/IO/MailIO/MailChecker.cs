@@ -129,7 +129,7 @@ namespace GalvoLin.Src.IO.MailIO
             // five mails leaves k = 2 and a count of 3. A full run leaves k equal to the length.
             ReceivedMailCount = (k < mails.Length) ? k + 1 : k;
 
-            return string.Format("{0}件のメールを処理しました", mails.Length);
+            return string.Format("{0}件のメールを処理しました", ReceivedMailCount);
         }
 
         private void AnalyzeMail(int index, int count, MailItem mail)

@@ -85,7 +85,8 @@ namespace GalvoLin.Src.IO.NetIO
         /// <summary>
         /// Runs up to four attempts in total, one first try plus three retries, waiting 60 seconds
         /// between them. OK, Cancel and AuthError stop at once, because a wrong password would fail
-        /// again on every retry. The call blocks the calling thread for the whole time.
+        /// again on every retry. The call blocks the calling thread for the whole time; a cancel
+        /// during the wait ends it, and the next attempt then stops with Cancel.
         /// </summary>
         public void Recv(CancellationToken ct)
         {
@@ -105,7 +106,7 @@ namespace GalvoLin.Src.IO.NetIO
                 {
                     break;
                 }
-                Thread.Sleep(60000);
+                ct.WaitHandle.WaitOne(60000);
             }
             if (Result == PopResult.Cancel)
             {

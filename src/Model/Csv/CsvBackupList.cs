@@ -44,12 +44,10 @@ namespace GalvoLin.Src.Model.Csv
                 {
                     // "backup-2019-07.csv" splits into "backup", "2019", "07", "csv".
                     var t = fileInfo.Name.Split('-', '.');
-                    // 不正なファイル名ならループを抜ける
+                    // 不正なファイル名なら読み飛ばす
                     if (t.Length < 3)
                     {
-                        // This stops the whole scan, so files listed after a short name are not
-                        // added.
-                        break;
+                        continue;
                     }
                     if (int.TryParse(t[1], out int year) && int.TryParse(t[2], out int month))
                     {

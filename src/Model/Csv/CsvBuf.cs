@@ -185,6 +185,14 @@ namespace GalvoLin.Src.Model.Csv
             // Colsは削ることがないのでMax方式でOK
             Cols = Math.Max(Cols, reader.Cols);
 
+            // LastTimestampを読み込んだ最終レコードの時刻にする
+            DateTime? last = list.Count > 0 ? list.Values.Last().Timestamp : (DateTime?)null;
+            if (LastTimestamp != last)
+            {
+                LastTimestamp = last;
+                OnCsvLastTimestampChanged(last);
+            }
+
             // フラッグを立てる
             IsLoaded = true;
             // Events are not raised for loaded rows, so listeners must refresh after Load.

@@ -39,9 +39,11 @@ namespace GalvoLin.Src.Model.Mail {
             for (int i = 0; i < mail.AttachedFiles.Length; i++) {
                 AttachedFile item = mail.AttachedFiles[i];
                 // Attachments are named from the box name, the send time to the second and the
-                // index, e.g. "Inbox-240105093000-0.pdf"; two mails sent in the same second
-                // overwrite each other's files.
-                item.LocalPath = Path.Combine(MyDir, Name + "-" + mail.SendTime.ToString("yyMMddHHmmss") + "-" + i + item.FileExt);
+                // index, e.g. "Inbox-240105093000-0.pdf"; a mail sent in the same second as one
+                // already stored gets a number after that, e.g. "Inbox-240105093000-0-1.pdf".
+                string stem = Path.Combine(MyDir, Name + "-" + mail.SendTime.ToString("yyMMddHHmmss") + "-" + i);
+                item.LocalPath = stem + item.FileExt;
+                for (int n = 1; File.Exists(item.LocalPath); n++) item.LocalPath = stem + "-" + n + item.FileExt;
                 item.Save();
             }
             list.Add(mail);

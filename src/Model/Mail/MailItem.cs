@@ -51,8 +51,8 @@ namespace GalvoLin.Src.Model.Mail
             ToList = Array.ConvertAll(mimeMsg.To.ToArray(), x => x.ToString());
             CcList = Array.ConvertAll(mimeMsg.Cc.ToArray(), x => x.ToString());
             BccList = Array.ConvertAll(mimeMsg.Bcc.ToArray(), x => x.ToString());
-            // Assumes at least one From address; a message without one throws here.
-            From = mimeMsg.From[0].ToString();
+            // The first From address; a message without one gets an empty sender.
+            From = mimeMsg.From.FirstOrDefault()?.ToString() ?? "";
             Subject = mimeMsg.Subject;
             Body = mimeMsg.GetTextBody(TextFormat.Plain);
             // The date is shifted to a fixed +09:00 offset; the instant is unchanged, only the

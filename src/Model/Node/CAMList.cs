@@ -35,6 +35,11 @@ namespace GalvoLin.Src.Model.Node {
 		private readonly List<CAMItem> list = new List<CAMItem>();
 
 		/// <summary>
+		/// 読込み失敗フラグ（読めなかったファイルは上書きしない）
+		/// </summary>
+		private bool isLoadFailed;
+
+		/// <summary>
 		/// CAMアイテム追加
 		/// </summary>
 		public event EventHandler<CAMListEventArgs> ItemAdded;
@@ -175,6 +180,7 @@ namespace GalvoLin.Src.Model.Node {
 					text.Load(ts);
 				}
 				catch {
+					this.isLoadFailed = true;
 					return;
 				}
 			}
@@ -211,8 +217,8 @@ namespace GalvoLin.Src.Model.Node {
 		/// </summary>
 		public void Save() {
 
-			// データ変更が無ければ終了
-			if (!this.IsModified) return;
+			// データ変更が無いか、ファイルを読めなかった場合は終了
+			if (!this.IsModified || this.isLoadFailed) return;
 
 			// CAM一覧情報ドキュメントを生成する
 			var text = new XmlDocument();

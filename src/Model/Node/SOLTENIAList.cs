@@ -35,6 +35,11 @@ namespace GalvoLin.Src.Model.Node {
 		private readonly List<SOLTENIAItem> list = new List<SOLTENIAItem>();
 
 		/// <summary>
+		/// 読込み失敗フラグ（読めなかったファイルは上書きしない）
+		/// </summary>
+		private bool isLoadFailed;
+
+		/// <summary>
 		/// DTUアイテム追加
 		/// </summary>
 		public event EventHandler<SOLTENIAListEventArgs> ItemAdded;
@@ -209,8 +214,9 @@ namespace GalvoLin.Src.Model.Node {
 					text.Load(ts);
 				}
 				catch {
-					// Any open or parse failure is swallowed and the list stays as it was; the
-					// finally block still closes both the reader and the file.
+					// Any open or parse failure leaves the list as it was, and Save then keeps the
+					// unread file; the finally block still closes both the reader and the file.
+					this.isLoadFailed = true;
 					return;
 				}
 			}
@@ -252,8 +258,8 @@ namespace GalvoLin.Src.Model.Node {
 		/// </summary>
 		public void Save() {
 
-			// データ変更が無ければ終了
-			if (!this.IsModified) return;
+			// データ変更が無いか、ファイルを読めなかった場合は終了
+			if (!this.IsModified || this.isLoadFailed) return;
 
 			// DTU一覧情報ドキュメントを生成する
 			var text = new XmlDocument();

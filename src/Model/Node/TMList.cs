@@ -20,6 +20,8 @@ namespace GalvoLin.Src.Model.Node {
         public event EventHandler<TMLListEventArgs> ItemDeleted;
 
         private readonly List<TMItem> list = new List<TMItem>();
+        // Set when the list file could not be read, so Save never overwrites it.
+        private bool isLoadFailed;
 
         public TMList(string sysDir) {
             SysDir = sysDir;
@@ -118,7 +120,7 @@ namespace GalvoLin.Src.Model.Node {
             try {
                 using (FileStreamEx fs = new FileStreamEx(FileName, FileMode.Open, FileAccess.Read, FileShare.Read))
                 using (StreamReader sr = new StreamReader(fs.FileStream, new UTF8Encoding(false))) xdoc.Load(sr);
-            } catch { return; }
+            } catch { isLoadFailed = true; return; }
 
             XmlNode root = xdoc.SelectSingleNode("TMList");
             if (root == null) return;
@@ -136,9 +138,9 @@ namespace GalvoLin.Src.Model.Node {
             IsModified = false;
         }
         public void Save() {
-            // Save writes only after a change; a failed write keeps IsModified set so a later Save
-            // retries.
-            if (!IsModified) return;
+            // Save writes only after a change, and never over a file Load could not read; a failed
+            // write keeps IsModified set so a later Save retries.
+            if (!IsModified || isLoadFailed) return;
             XmlDocument xdoc = new XmlDocument();
             XmlWriteUtil util = new XmlWriteUtil(xdoc);
             XmlElement root = util.AddRoot("TMList");
