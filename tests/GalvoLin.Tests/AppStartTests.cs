@@ -125,6 +125,16 @@ namespace GalvoLin.Tests
             Sys.Instance.MailBufOther.Save();
         }
 
+        /// <summary>
+        /// Selects the shared その他メール box in FormMain's tree and returns the mail list.
+        /// </summary>
+        private static LViewMail SelectOtherBox(FormMain form)
+        {
+            var tree = FormDriver.Find<TViewMain>(form, "cTViewMain");
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(x => x.Text.StartsWith("その他メール"));
+            return FormDriver.Find<LViewMail>(form, "cLViewMail");
+        }
+
         [Fact]
         public void MailSortMenuSavesTheBoxInSendDateOrder()
         {
@@ -135,9 +145,7 @@ namespace GalvoLin.Tests
                 var form = new FormMain();
                 FormDriver.ShowDialog(form, () =>
                 {
-                    var tree = FormDriver.Find<TViewMain>(form, "cTViewMain");
-                    tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(x => x.Text.StartsWith("その他メール"));
-                    var list = FormDriver.Find<LViewMail>(form, "cLViewMail");
+                    SelectOtherBox(form);
                     var sort = FormDriver.FindItem<ToolStripMenuItem>(form, "cMenuMailSort");
                     WaitFor(() => sort.Enabled);
                     FormDriver.AnswerMessageBoxes(() => sort.PerformClick(), DialogResult.Yes);
@@ -160,9 +168,7 @@ namespace GalvoLin.Tests
                 string[] selected = null;
                 FormDriver.ShowDialog(form, () =>
                 {
-                    var tree = FormDriver.Find<TViewMain>(form, "cTViewMain");
-                    tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(x => x.Text.StartsWith("その他メール"));
-                    var list = FormDriver.Find<LViewMail>(form, "cLViewMail");
+                    var list = SelectOtherBox(form);
                     var del = FormDriver.FindItem<ToolStripMenuItem>(form, "cMenuMailDel");
                     // The newest mail is selected and focused once the box is shown.
                     WaitFor(() => del.Enabled && list.FocusedItem?.Text == "03-03");
