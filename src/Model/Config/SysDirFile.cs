@@ -66,8 +66,8 @@ namespace GalvoLin.Src.Model.Config
             // ファイルを書き込みモードで開く
             try
             {
-                // Written without any encoding argument, so the encoding differs from Load's
-                // explicit one.
+                // Written without an encoding argument, which is UTF-8 without a BOM, as Load
+                // reads it.
                 File.WriteAllText(fileName, dir);
             }
             catch

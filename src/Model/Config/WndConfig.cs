@@ -191,8 +191,8 @@ namespace GalvoLin.Src.Model.Config {
                     // was removed), the window is moved to the first screen's origin while keeping
                     // its size.
                     if (!CheckWindowPos(Left, Top)) {
-                        var n = System.Windows.Forms.Screen.AllScreens;
-                        r = new System.Drawing.Rectangle(n.First<System.Windows.Forms.Screen>().Bounds.Location, r.Size);
+                        var screens = System.Windows.Forms.Screen.AllScreens;
+                        r = new System.Drawing.Rectangle(screens.First().Bounds.Location, r.Size);
                     }
                     f.Bounds = r;
 
@@ -206,9 +206,9 @@ namespace GalvoLin.Src.Model.Config {
             /// visible.
             /// </summary>
             private bool CheckWindowPos(int left, int top) {
-                var n = System.Windows.Forms.Screen.AllScreens;
-                foreach (var v in n) {
-                    if (v.Bounds.Contains(new System.Drawing.Point(left, top))) {
+                var screens = System.Windows.Forms.Screen.AllScreens;
+                foreach (var screen in screens) {
+                    if (screen.Bounds.Contains(new System.Drawing.Point(left, top))) {
                         return true;
                     }
                 }
@@ -227,11 +227,11 @@ namespace GalvoLin.Src.Model.Config {
                     Height = f.Height;
 
                 } else {
-                    var n = f.RestoreBounds;
-                    Left = n.Left;
-                    Top = n.Top;
-                    Width = n.Width;
-                    Height = n.Height;
+                    var bounds = f.RestoreBounds;
+                    Left = bounds.Left;
+                    Top = bounds.Top;
+                    Width = bounds.Width;
+                    Height = bounds.Height;
                 }
 
                 SplitterVPos = v.SplitterDistance;

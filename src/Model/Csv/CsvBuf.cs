@@ -91,12 +91,12 @@ namespace GalvoLin.Src.Model.Csv
             if (list.Count > 0)
             {
                 // The list is sorted, so the last value holds the newest timestamp.
-                var buf = list.Values.Last().Timestamp;
+                var last = list.Values.Last().Timestamp;
                 // Only moves forward here; adding older rows leaves it unchanged.
-                if (LastTimestamp == null || buf > LastTimestamp)
+                if (LastTimestamp == null || last > LastTimestamp)
                 {
-                    LastTimestamp = buf;
-                    OnCsvLastTimestampChanged(buf);
+                    LastTimestamp = last;
+                    OnCsvLastTimestampChanged(last);
                 }
             }
         }
@@ -114,11 +114,11 @@ namespace GalvoLin.Src.Model.Csv
             // LastTimestampプロパティの更新
             if (list.Count > 0)
             {
-                var buf = list.Values.Last().Timestamp;
-                if (LastTimestamp != buf)
+                var last = list.Values.Last().Timestamp;
+                if (LastTimestamp != last)
                 {
-                    LastTimestamp = buf;
-                    OnCsvLastTimestampChanged(buf);
+                    LastTimestamp = last;
+                    OnCsvLastTimestampChanged(last);
                 }
             }
             else
@@ -159,11 +159,11 @@ namespace GalvoLin.Src.Model.Csv
             // values.
             if (GetType() == typeof(CsvBufNama))
             {
-                func = new Func<int, CsvValue>(CsvValueNama.Create);
+                func = CsvValueNama.Create;
             }
             else
             {
-                func = new Func<int, CsvValue>(CsvValueBatt.Create);
+                func = CsvValueBatt.Create;
             }
 
             // ファイルからデータをロード

@@ -46,20 +46,20 @@ namespace GalvoLin.Src.Model.Csv
             int year = time.Year;
             // Half-year start: May maps to 1, October to 7.
             int month = (time.Month > 6) ? 7 : 1;
-            Func<CsvLine, bool> func = new Func<CsvLine, bool>((x) =>
+            Func<CsvLine, bool> func = (x) =>
             {
                 return ((x.Timestamp.Year == year) && ((month <= x.Timestamp.Month) && (x.Timestamp.Month < month + 6)));
-            });
+            };
 
             // 対応するバックアップ作成、読み込み⇒レコード追加⇒保存
-            var v1 = BackupList.Add(year, month).CreateCsvBuf();
-            v1.Load();
+            var backupBuf = BackupList.Add(year, month).CreateCsvBuf();
+            backupBuf.Load();
             // The backup buffer has no backup list, so it is never trimmed itself.
-            v1.AddRange(GetEnum().Where(func).ToArray());
-            v1.Save();
+            backupBuf.AddRange(GetEnum().Where(func).ToArray());
+            backupBuf.Save();
 
             // 挿入されたレコードを削除
-            DelRange(GetEnum().Where(func).Select((CsvLine v, int i) => i).ToArray());
+            DelRange(GetEnum().Where(func).Select((v, i) => i).ToArray());
         }
 
     }

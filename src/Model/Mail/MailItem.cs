@@ -62,14 +62,13 @@ namespace GalvoLin.Src.Model.Mail
             foreach (var attach in mimeMsg.Attachments)
             {
                 var item = AttachedFile.Create(attach);
-                // Only attachments whose extension is exactly ".jpg" are kept; ".jpeg" or ".JPG"
-                // are dropped.
+                // Only attachments whose extension is ".jpg" in any case are kept; ".jpeg" is
+                // dropped.
                 if (item != null && item.FileExt == ".jpg")
                 {
                     list.Add(item);
                 }
             }
-            // assign variable
             AttachedFiles = list.ToArray();
         }
 

@@ -24,11 +24,11 @@ namespace GalvoLin.Src.Model.Node {
 		public CAMItem(int snum, string sysDir) {
 			// The folder name is the serial in at least four upper-case hex digits, e.g. 0x1F
 			// gives "CAM001F" and 0x12345 gives "CAM12345".
-			this.MyDir = Path.Combine(sysDir, string.Format($"CAM{snum:X4}"));
+			this.MyDir = Path.Combine(sysDir, $"CAM{snum:X4}");
 			this.SerialNum = snum;
 			this.Name = "";
 			this.MailAddress = "";
-			this.LastUpdate = new DateTime(0);
+			this.LastUpdate = DateTime.MinValue;
 			this.IsOutput = false;
 			this.OutputLimit = 1000;
 			// Starts as modified, so a new item that never loads a file still counts as unsaved.

@@ -163,7 +163,7 @@ namespace GalvoLin.Src.Model.Node {
 		/// </summary>
 		public void Load() {
 
-			var text = new XmlDocument();
+			var doc = new XmlDocument();
 			var util = new XmlReadUtil();
 
 			// ファイルが無い場合は終了
@@ -171,13 +171,13 @@ namespace GalvoLin.Src.Model.Node {
 
 			// データ読込み
 			FileStreamEx file = null;
-			StreamReader ts = null;
+			StreamReader sr = null;
 			try {
 				try {
 
 					file = new FileStreamEx(this.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-					ts = new StreamReader(file.FileStream, new UTF8Encoding(false));
-					text.Load(ts);
+					sr = new StreamReader(file.FileStream, new UTF8Encoding(false));
+					doc.Load(sr);
 				}
 				catch {
 					this.isLoadFailed = true;
@@ -185,12 +185,12 @@ namespace GalvoLin.Src.Model.Node {
 				}
 			}
 			finally {
-				ts?.Close();
+				sr?.Close();
 				file?.Close();
 			}
 
 			// ルートを取り出す
-			var root = text.SelectSingleNode("CAMList");
+			var root = doc.SelectSingleNode("CAMList");
 			if (root == null) return;
 
 			// CAMを取り出す
@@ -221,8 +221,8 @@ namespace GalvoLin.Src.Model.Node {
 			if (!this.IsModified || this.isLoadFailed) return;
 
 			// CAM一覧情報ドキュメントを生成する
-			var text = new XmlDocument();
-			var util = new XmlWriteUtil(text);
+			var doc = new XmlDocument();
+			var util = new XmlWriteUtil(doc);
 
 			// ドキュメントにルートを追加する
 			var root = util.AddRoot("CAMList");
@@ -237,20 +237,20 @@ namespace GalvoLin.Src.Model.Node {
 
 			// ファイルに保存する
 			FileStreamEx file = null;
-			StreamWriter ts = null;
+			StreamWriter sw = null;
 			try {
 				try {
 
 					file = new FileStreamEx(this.FileName, FileMode.Create, FileAccess.Write, FileShare.None);
-					ts = new StreamWriter(file.FileStream, new UTF8Encoding(false));
-					text.Save(ts);
+					sw = new StreamWriter(file.FileStream, new UTF8Encoding(false));
+					doc.Save(sw);
 				}
 				catch {
 					return;
 				}
 			}
 			finally {
-				ts?.Close();
+				sw?.Close();
 				file?.Close();
 			}
 

@@ -23,7 +23,7 @@ namespace GalvoLin.Src.Model.Node {
 			this.Route = null;
 			this.UpdateFlag = true;
 			this.LinkPath = new LinkPath(soltenia.SerialNum, this.SerialNum);
-			this.CsvBufBatt.FileName = Path.Combine(soltenia.MyDir, string.Format($"BattLog-DTK-{snum:X4}.csv"));
+			this.CsvBufBatt.FileName = Path.Combine(soltenia.MyDir, $"BattLog-DTK-{snum:X4}.csv");
 		}
 		public void Load(XmlReadUtil util, XmlNode n) {
 			this.Name = util.GetText(n, "Name", "");
@@ -36,13 +36,13 @@ namespace GalvoLin.Src.Model.Node {
 				this.Route = null;
 			} else {
 				string[] vs = rt.Split('+');
-				List<int> ls = new List<int>();
+				List<int> hops = new List<int>();
 				foreach (string v in vs) {
-					if (int.TryParse(v, NumberStyles.HexNumber, null, out int n2)) {
-						ls.Add(n2);
+					if (int.TryParse(v, NumberStyles.HexNumber, null, out int hop)) {
+						hops.Add(hop);
 					}
 				}
-				this.Route = ls.ToArray();
+				this.Route = hops.ToArray();
 			}
 			base.Load(util, n);
 		}

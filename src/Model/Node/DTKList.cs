@@ -100,9 +100,8 @@ namespace GalvoLin.Src.Model.Node {
 		/// DTKアイテム初期化
 		/// </summary>
 		public void Clear() {
-			// Items are taken from the end so each removal is O(1) and ItemDeleted fires once per
-			// item in reverse order; unlike Del, the HUB entries linked to these items are left
-			// alone.
+			// Items are taken from the end, so ItemDeleted fires once per item in reverse order;
+			// unlike Del, the HUB entries linked to these items are left alone.
 			while (this.list.Count > 0) {
 				var item = this.list[this.list.Count - 1];
 				this.list.Remove(item);
@@ -164,7 +163,7 @@ namespace GalvoLin.Src.Model.Node {
 		}
 
 		/// <summary>
-		/// DWZファイルから読込む
+		/// Param.xmlから読込む
 		/// </summary>
 		/// <param name="util">XMLユーティリティ</param>
 		/// <param name="root">ルートノード</param>
@@ -194,7 +193,7 @@ namespace GalvoLin.Src.Model.Node {
 		}
 
 		/// <summary>
-		/// DWZファイルに書出す
+		/// Param.xmlに書出す
 		/// </summary>
 		/// <param name="util">XMLユーティリティ</param>
 		/// <param name="root">ルートノード</param>

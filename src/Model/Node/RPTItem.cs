@@ -23,7 +23,7 @@ namespace GalvoLin.Src.Model.Node {
 			this.LastRecv = DateTime.MinValue;
 			this.UpdateFlag = true;
 			this.LinkPath = new LinkPath(soltenia.SerialNum, this.SerialNum);
-			this.CsvBufBatt.FileName = Path.Combine(soltenia.MyDir, string.Format($"BattLog-{product}-{snum:X4}.csv"));
+			this.CsvBufBatt.FileName = Path.Combine(soltenia.MyDir, $"BattLog-{product}-{snum:X4}.csv");
 		}
 		public new void Load(XmlReadUtil util, XmlNode n) {
 			this.Name = util.GetText(n, "Name", "");

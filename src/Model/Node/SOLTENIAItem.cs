@@ -27,7 +27,7 @@ namespace GalvoLin.Src.Model.Node {
 		/// No parent is passed to the base; DTK items pass their SOLTENIA instead.
 		/// </summary>
 		public SOLTENIAItem(int snum, string sysDir) : base(null, snum) {
-			this.MyDir = Path.Combine(sysDir, string.Format($"SOLTENIA{snum:X4}"));
+			this.MyDir = Path.Combine(sysDir, $"SOLTENIA{snum:X4}");
 			this.Product = "SOLTENIA";
 			this.IsModified = true;
 			this.Name = "";
@@ -40,7 +40,7 @@ namespace GalvoLin.Src.Model.Node {
 			this.DTKItems = new DTKList(this);
 			this.RPTItems = new RPTList(this);
 			this.LinkPath = new LinkPath(snum);
-			this.CsvBufBatt.FileName = Path.Combine(this.MyDir, string.Format($"BattLog-SOLTENIA-{this.SerialNum:X4}.csv"));
+			this.CsvBufBatt.FileName = Path.Combine(this.MyDir, $"BattLog-SOLTENIA-{this.SerialNum:X4}.csv");
 			// A count change in either mail buffer marks the unit modified.
 			this.MailBufRecv.CountChanged += this.MailBuf_CountChanged;
 			this.MailBufOther.CountChanged += this.MailBuf_CountChanged;

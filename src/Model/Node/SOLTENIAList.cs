@@ -197,7 +197,7 @@ namespace GalvoLin.Src.Model.Node {
 
 			// The document and reader helper are created before the existence check; a missing
 			// file leaves the list empty and IsModified untouched.
-			var text = new XmlDocument();
+			var doc = new XmlDocument();
 			var util = new XmlReadUtil();
 
 			// ファイルが無い場合は終了
@@ -205,13 +205,13 @@ namespace GalvoLin.Src.Model.Node {
 
 			// データ読込み
 			FileStreamEx file = null;
-			StreamReader ts = null;
+			StreamReader sr = null;
 			try {
 				try {
 
 					file = new FileStreamEx(this.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-					ts = new StreamReader(file.FileStream, new UTF8Encoding(false));
-					text.Load(ts);
+					sr = new StreamReader(file.FileStream, new UTF8Encoding(false));
+					doc.Load(sr);
 				}
 				catch {
 					// Any open or parse failure leaves the list as it was, and Save then keeps the
@@ -221,12 +221,12 @@ namespace GalvoLin.Src.Model.Node {
 				}
 			}
 			finally {
-				ts?.Close();
+				sr?.Close();
 				file?.Close();
 			}
 
 			// ルートを取り出す
-			var root = text.SelectSingleNode("SOLTENIAList");
+			var root = doc.SelectSingleNode("SOLTENIAList");
 			// Without a SOLTENIAList root nothing is loaded and IsModified keeps its previous value.
 			if (root == null) return;
 
@@ -262,8 +262,8 @@ namespace GalvoLin.Src.Model.Node {
 			if (!this.IsModified || this.isLoadFailed) return;
 
 			// DTU一覧情報ドキュメントを生成する
-			var text = new XmlDocument();
-			var util = new XmlWriteUtil(text);
+			var doc = new XmlDocument();
+			var util = new XmlWriteUtil(doc);
 
 			// ドキュメントにルートを追加する
 			var root = util.AddRoot("SOLTENIAList");
@@ -279,15 +279,15 @@ namespace GalvoLin.Src.Model.Node {
 
 			// ファイルに保存する
 			FileStreamEx file = null;
-			StreamWriter ts = null;
+			StreamWriter sw = null;
 			try {
 				try {
 
 					// FileMode.Create truncates any existing file before writing, so a failure
 					// during Save can leave a partial file while IsModified stays true.
 					file = new FileStreamEx(this.FileName, FileMode.Create, FileAccess.Write, FileShare.None);
-					ts = new StreamWriter(file.FileStream, new UTF8Encoding(false));
-					text.Save(ts);
+					sw = new StreamWriter(file.FileStream, new UTF8Encoding(false));
+					doc.Save(sw);
 				}
 				catch {
 					// On a write failure IsModified stays true, so the next Save call tries again.
@@ -295,7 +295,7 @@ namespace GalvoLin.Src.Model.Node {
 				}
 			}
 			finally {
-				ts?.Close();
+				sw?.Close();
 				file?.Close();
 			}
 

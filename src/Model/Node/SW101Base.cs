@@ -195,7 +195,7 @@ namespace GalvoLin.Src.Model.Node {
 
             return LinkPath.IsUseDTK
                 ? (SW101Base)SOLTENIA.DTKItems.GetItem(LinkPath.DTKID)
-                : (SW101Base)SOLTENIA;
+                : SOLTENIA;
         }
 
         public bool UpdateFlag {
