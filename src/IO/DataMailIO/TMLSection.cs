@@ -22,22 +22,23 @@ namespace GalvoLin.Src.IO.DataMailIO {
         }
         /// <summary>
         /// Line 1 is the section line, line 2 the header, and every later line a reading; a bad
-        /// first or second line makes the whole section null.
+        /// first or second line makes the whole section null, and a header line shorter than 31
+        /// characters throws SectionParseException.
         /// </summary>
         public static TMLSection Create(string body) {
-            int order = 0;
+            int lineNo = 0;
             var sr = new StringReader(body);
             var tmlsection = new TMLSection();
             var list = new List<CsvLine>();
             while(sr.Peek() != -1) {
-                ++order;
+                ++lineNo;
                 var line = sr.ReadLine();
-                if (order == 1) {
+                if (lineNo == 1) {
                     if (!ParseSectionLine(tmlsection, line)) {
                         return null;
                     }
                 }
-                else if (order == 2) {
+                else if (lineNo == 2) {
                     tmlsection.Header = TMLHeader.Create(line);
                     if (tmlsection.Header == null) {
                         return null;

@@ -25,7 +25,7 @@ namespace GalvoLin.Src.IO.MailIO
 
         /// <summary>
         /// Does nothing if OutputDir is missing. Cameras that are unknown or have IsOutput off are
-        /// skipped. calList makes sure each camera's name file is written once per call.
+        /// skipped. camList makes sure each camera's name file is written once per call.
         /// </summary>
         public void Exec(List<CameraMailObject> cameraMails)
         {
@@ -34,7 +34,7 @@ namespace GalvoLin.Src.IO.MailIO
                 return;
             }
 
-            var calList = new List<CAMItem>();
+            var camList = new List<CAMItem>();
 
             foreach (var obj in cameraMails)
             {
@@ -49,14 +49,14 @@ namespace GalvoLin.Src.IO.MailIO
 
                 Compact(item);
 
-                if (!calList.Contains(item))
+                if (!camList.Contains(item))
                 {
-                    calList.Add(item);
+                    camList.Add(item);
                 }
             }
 
 
-            foreach (var cam in calList)
+            foreach (var cam in camList)
             {
                 OutputName(cam);
             }
@@ -68,7 +68,7 @@ namespace GalvoLin.Src.IO.MailIO
             try
             {
                 var src = obj.MailItem.AttachedFiles[0].LocalPath;
-                // The serial is 4-digit hex plus a timestamp, for example 001A.240105093000.jpg.
+                // The name is the serial in 4-digit hex plus a timestamp, for example 001A.240105093000.jpg.
                 // Because of this format, name order equals time order within a year prefix, which
                 // Compact relies on.
                 var fileName = string.Format("{0:X4}.{1:yyMMddHHmmss}.jpg", obj.SerialNum, obj.CreateTime);

@@ -42,8 +42,8 @@ namespace GalvoLin.Src.IO.MailIO
         }
 
         /// <summary>
-        /// The first meaningful line is the subject and the next is the sender. The body runs until
-        /// the next blank line, because ReadLine returns "" only at the end of the text.
+        /// The first meaningful line is the subject and the next is the sender. The body runs to
+        /// the end of the text, because ReadLine skips blank lines and returns "" only there.
         /// </summary>
         private MailItem CreateMail(string text)
         {

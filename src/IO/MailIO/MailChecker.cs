@@ -134,7 +134,8 @@ namespace GalvoLin.Src.IO.MailIO
 
         private void AnalyzeMail(int index, int count, MailItem mail)
         {
-            // The index is zero-based here, so the first mail shows as 0/n.
+            // POP mails come with a one-based index and pasted mails with a zero-based one, so the
+            // first pasted mail shows as 0/n.
             OnNotifyMsg(string.Format("メール処理中 {0}/{1}", index, count));
             // Null entries are skipped but still count toward the progress total.
             if (mail != null)
@@ -170,28 +171,28 @@ namespace GalvoLin.Src.IO.MailIO
                     SaveMailBuf(tasks, item.MailBufRecv);
                     SaveMailBuf(tasks, item.MailBufOther);
 
-                    foreach (var sect in item.DTKItems.GetEnum())
+                    foreach (var dtk in item.DTKItems.GetEnum())
                     {
-                        SaveCsvBuf(tasks, sect.CsvBufBatt);
+                        SaveCsvBuf(tasks, dtk.CsvBufBatt);
                     }
 
-                    foreach (var sect in item.HUBItems.GetEnum())
+                    foreach (var hub in item.HUBItems.GetEnum())
                     {
-                        SaveCsvBuf(tasks, sect.CsvBufBatt);
+                        SaveCsvBuf(tasks, hub.CsvBufBatt);
                     }
 
-                    foreach (var sect in item.RPTItems.GetEnum())
+                    foreach (var rpt in item.RPTItems.GetEnum())
                     {
-                        SaveCsvBuf(tasks, sect.CsvBufBatt);
+                        SaveCsvBuf(tasks, rpt.CsvBufBatt);
                     }
 
                     // TM nodes reached through this SOLTENIA's link path are saved unconditionally
                     // while the SOLTENIA is modified.
-                    foreach (var sect in tmItems.GetEnum(item.LinkPath))
+                    foreach (var tm in tmItems.GetEnum(item.LinkPath))
                     {
-                        sect.Save();
-                        SaveCsvBuf(tasks, sect.CsvBufBatt);
-                        SaveCsvBuf(tasks, sect.CsvBufNama);
+                        tm.Save();
+                        SaveCsvBuf(tasks, tm.CsvBufBatt);
+                        SaveCsvBuf(tasks, tm.CsvBufNama);
                     }
                 }
             }

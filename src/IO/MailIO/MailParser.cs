@@ -236,7 +236,7 @@ namespace GalvoLin.Src.IO.MailIO
                 {
                     // Products not listed here are ignored. ALK and ALU are handled as repeaters.
                     case "DTK":
-                        ApplyDTKSection(obj, soltenia, sect as GalvoLin.Src.IO.DataMailIO.DTKSection);
+                        ApplyDTKSection(obj, soltenia, sect as DTKSection);
                         break;
                     case "HUB":
                         ApplyHUBSection(obj, soltenia, sect as HUBSection);
@@ -247,7 +247,7 @@ namespace GalvoLin.Src.IO.MailIO
                         ApplyRPTSection(obj, soltenia, sect as RPTSection);
                         break;
                     case "TML":
-                        ApplyTMLSection(obj, soltenia, sect as GalvoLin.Src.IO.DataMailIO.TMLSection);
+                        ApplyTMLSection(obj, soltenia, sect as TMLSection);
                         break;
                 }
             }
@@ -299,14 +299,14 @@ namespace GalvoLin.Src.IO.MailIO
         private void ApplyHUBSection(DataMailObject obj, SOLTENIAItem soltenia, HUBSection sect)
         {
             var path = CreateLinkPath(soltenia.SerialNum, sect.NodeID, sect.HubNum);
-            var hub_Num = sect.SerialNum;
+            var hub_num = sect.SerialNum;
             var hub_list = soltenia.HUBItems;
-            var item = hub_list.GetItem(hub_Num);
+            var item = hub_list.GetItem(hub_num);
             if (item == null)
             {
-                item = hub_list.CreateItem(hub_Num, path);
+                item = hub_list.CreateItem(hub_num, path);
                 ApplyHUBProperty(obj, soltenia, item, sect);
-                hub_list.UpdateLinkList(hub_Num, path);
+                hub_list.UpdateLinkList(hub_num, path);
                 hub_list.Add(item);
             }
             else
@@ -316,7 +316,7 @@ namespace GalvoLin.Src.IO.MailIO
                 // the node's path.
                 if (!item.LinkPath.Equals(path))
                 {
-                    hub_list.UpdateLinkList(hub_Num, path);
+                    hub_list.UpdateLinkList(hub_num, path);
                     item.LinkPath.LinkTo(path);
                 }
                 item.OnItemUpdated();
@@ -332,7 +332,7 @@ namespace GalvoLin.Src.IO.MailIO
             ClearError(obj, soltenia, hub.LinkPath);
         }
 
-        private void ApplyTMLSection(DataMailObject obj, SOLTENIAItem soltenia, GalvoLin.Src.IO.DataMailIO.TMLSection sect)
+        private void ApplyTMLSection(DataMailObject obj, SOLTENIAItem soltenia, TMLSection sect)
         {
             var path = CreateLinkPath(soltenia, sect);
             var tm_num = sect.SerialNum;
@@ -358,7 +358,7 @@ namespace GalvoLin.Src.IO.MailIO
             }
         }
 
-        private void ApplyTMLProperty(DataMailObject obj, SOLTENIAItem soltenia, TMItem tm, GalvoLin.Src.IO.DataMailIO.TMLSection sect)
+        private void ApplyTMLProperty(DataMailObject obj, SOLTENIAItem soltenia, TMItem tm, TMLSection sect)
         {
             tm.Version = sect.Version;
             tm.LastUpdate = soltenia.LastUpdate;
@@ -547,12 +547,12 @@ namespace GalvoLin.Src.IO.MailIO
             return new LinkPath(snum, (dtk == 1 ? 0 : dtk), hub);
         }
 
-        private LinkPath CreateLinkPath(SOLTENIAItem soltenia, GalvoLin.Src.IO.DataMailIO.TMLSection sect)
+        private LinkPath CreateLinkPath(SOLTENIAItem soltenia, TMLSection sect)
         {
             return new LinkPath(
                 soltenia.SerialNum,
                 (sect.NodeID == 1 ? 0 : sect.NodeID),
-                (sect.HubNum == 0 ? 0 : sect.HubNum),
+                sect.HubNum,
                 sect.PortNum
                 );
         }

@@ -111,7 +111,7 @@ namespace GalvoLin.Src.IO.NetIO
             if (Result == PopResult.Cancel)
             {
                 var sec = (int)stopwatch.Elapsed.TotalSeconds;
-                DebugLog.Write($"Canceled = {sec.ToString()}sec");
+                DebugLog.Write($"Canceled = {sec}sec");
             }
             stopwatch.Stop();
         }
@@ -122,7 +122,7 @@ namespace GalvoLin.Src.IO.NetIO
         /// </summary>
         private void RecvSub(CancellationToken ct)
         {
-            DebugLog.Write($"Pop.RecvSub()");
+            DebugLog.Write("Pop.RecvSub()");
             Result = PopResult.OK;
             ErrorDetail = "";
             ReceivedCount = 0;
@@ -169,7 +169,7 @@ namespace GalvoLin.Src.IO.NetIO
 
         private void PopConnect(Pop3Client pop, CancellationToken ct)
         {
-            DebugLog.Write($"Pop.PopConnect()");
+            DebugLog.Write("Pop.PopConnect()");
             try
             {
                 // Any SslType other than StartTls or SslTls connects without TLS.
@@ -224,7 +224,7 @@ namespace GalvoLin.Src.IO.NetIO
         }
         private void PopAuthenticate(Pop3Client pop, CancellationToken ct)
         {
-            DebugLog.Write($"Pop.PopAuthenticate()");
+            DebugLog.Write("Pop.PopAuthenticate()");
             try
             {
                 pop.Authenticate(mailAccount.Pop.User, mailAccount.Pop.Pass, ct);
@@ -256,7 +256,7 @@ namespace GalvoLin.Src.IO.NetIO
         /// </summary>
         private string[] PopGetUids(Pop3Client pop, CancellationToken ct)
         {
-            DebugLog.Write($"Pop.PopGetUids()");
+            DebugLog.Write("Pop.PopGetUids()");
             try
             {
                 if (pop.Capabilities.HasFlag(Pop3Capabilities.UIDL))
@@ -431,7 +431,7 @@ namespace GalvoLin.Src.IO.NetIO
 
         private void PopDisconnect(Pop3Client pop)
         {
-            DebugLog.Write($"Pop.PopDisconnect()");
+            DebugLog.Write("Pop.PopDisconnect()");
             try
             {
                 pop.Disconnect(true);

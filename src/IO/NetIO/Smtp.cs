@@ -132,7 +132,7 @@ namespace GalvoLin.Src.IO.NetIO {
                     Result = SmtpResult.ConnectError;
                     break;
                 }
-                ErrorDetail = $"SmtpConnect()\r\n{ex.ToString()}\r\n{ex.SocketErrorCode.ToString()}";
+                ErrorDetail = $"SmtpConnect()\r\n{ex}\r\n{ex.SocketErrorCode}";
             } catch(Exception ex) {
                 Result = SmtpResult.ConnectError;
                 ErrorDetail = "SmtpConnect()\r\n" + ex.ToString();
