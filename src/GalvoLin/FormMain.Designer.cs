@@ -850,7 +850,7 @@ namespace GalvoLin
             this.cGViewMain.Size = new System.Drawing.Size(168, 92);
             this.cGViewMain.StandardTab = true;
             this.cGViewMain.TabIndex = 1;
-            this.cGViewMain.AtachReady += new System.EventHandler(this.cGViewMain_AttachReady);
+            this.cGViewMain.AttachReady += new System.EventHandler(this.cGViewMain_AttachReady);
             this.cGViewMain.Enter += new System.EventHandler(this.Control_Enter);
             this.cGViewMain.MouseUp += new System.Windows.Forms.MouseEventHandler(this.cGViewMain_MouseUp);
             // 

@@ -186,7 +186,7 @@ namespace GalvoLin.Src.Main
 
         public void SetModeToDirMail()
         {
-            Func<CBItemDirMailList> addDirDevList = () =>
+            Func<CBItemDirMailList> addDirMailList = () =>
             {
                 CBItemDirMailList item = new CBItemDirMailList();
                 item.Selected += (s, e) => { OnDirMailListSelected(); };
@@ -195,7 +195,7 @@ namespace GalvoLin.Src.Main
 
             DetachBackupList();
             this.Items.Clear();
-            this.Items.Add(addDirDevList());
+            this.Items.Add(addDirMailList());
             this.SelectedIndex = 0;
         }
 
@@ -245,16 +245,16 @@ namespace GalvoLin.Src.Main
         {
             this.GoToUIThread(() =>
             {
-                CBItemTMItemBackupItem obj = this.CreateCBItemTMItemBackupItem(e.Item);
+                CBItemTMItemBackupItem newItem = this.CreateCBItemTMItemBackupItem(e.Item);
 
                 // Finds the first backup item older than the new one; non-backup items are
                 // skipped, so the new item is never placed above the two fixed entries.
                 int i = 0;
                 for (; i < this.Items.Count; i++)
                 {
-                    CBItemTMItemBackupItem obj2 = this.Items[i] as CBItemTMItemBackupItem;
+                    CBItemTMItemBackupItem existing = this.Items[i] as CBItemTMItemBackupItem;
 
-                    if (obj2 != null && 0 < obj.CompareTo(obj2))
+                    if (existing != null && 0 < newItem.CompareTo(existing))
                     {
                         break;
                     }
@@ -264,11 +264,11 @@ namespace GalvoLin.Src.Main
                 // newest-first order.
                 if (i < this.Items.Count)
                 {
-                    this.Items.Insert(i, obj);
+                    this.Items.Insert(i, newItem);
                 }
                 else
                 {
-                    this.Items.Add(obj);
+                    this.Items.Add(newItem);
                 }
             });
         }

@@ -38,14 +38,14 @@ namespace GalvoLin.Src.Main
         {
             ReadOnly = true;
             DoubleBuffered = true;
-            //Row高さ＝ 1.5倍（パソコンのシェアリングが 150％の場合）
+            //Row高さ＝ 1.5倍（パソコンのスケーリングが 150％の場合）
             RowTemplate.Height = (int)(RowTemplate.Height * Sys.Instance.DpiScale);
             //行ヘッダーに行番号を表示する
             CellPainting += DataGridView_CellPainting;
         }
 
         /// <summary>
-        /// The second call with the same buffer only raises AtachReady again. Any other buffer is
+        /// The second call with the same buffer only raises AttachReady again. Any other buffer is
         /// unhooked first, then the new one is hooked before loading, so lines added while loading
         /// also raise events. On cancellation the half-built state is dropped by Detach.
         /// </summary>
@@ -54,7 +54,7 @@ namespace GalvoLin.Src.Main
             if (AttachedCsvBuf == csvBuf)
             {
                 //すでに csvBuf を表示中
-                OnAtachReady();
+                OnAttachReady();
                 return;
             }
 
@@ -75,7 +75,7 @@ namespace GalvoLin.Src.Main
             }
         }
         /// <summary>
-        /// Cancellation is checked between steps. When it stops early, AtachReady is not raised and
+        /// Cancellation is checked between steps. When it stops early, AttachReady is not raised and
         /// the cache may be left unbound.
         /// </summary>
         private void AttachSub(CsvBuf csvBuf, CancellationToken ct)
@@ -98,13 +98,13 @@ namespace GalvoLin.Src.Main
             }
 
             //表（DataGridView）に表示
-            GoToUIThread(new Action(BindCache));
+            GoToUIThread(BindCache);
             if (ct.IsCancellationRequested)
             {
                 return;
             }
 
-            GoToUIThread(new Action(OnAtachReady));
+            GoToUIThread(OnAttachReady);
         }
         /// <summary>
         /// Walks the lines from last to first and refreshes the cache rows in batches of 10, one UI
@@ -117,7 +117,7 @@ namespace GalvoLin.Src.Main
                 return;
             }
 
-            const int bare = 10;
+            const int batchSize = 10;
 
             // Indices count down in step with the reversed enumeration, so with 25 lines the
             // batches cover 24..15, 14..5, and then 4..0.
@@ -129,12 +129,12 @@ namespace GalvoLin.Src.Main
             {
                 if (lines == null)
                 {
-                    lines = new CsvLine[bare];
-                    indices = new int[bare];
+                    lines = new CsvLine[batchSize];
+                    indices = new int[batchSize];
                 }
                 lines[count] = line;
                 indices[count] = index--;
-                if (++count == bare)
+                if (++count == batchSize)
                 {
                     AddCsvLine(lines, indices);
                     count = 0;
@@ -157,13 +157,13 @@ namespace GalvoLin.Src.Main
         }
         private void AddCsvLine(CsvLine[] lines, int[] indices)
         {
-            GoToUIThread(new Action(() =>
+            GoToUIThread(() =>
             {
                 for (int i = 0; i < lines.Length; i++)
                 {
                     UpdateCacheRow(cache.Rows[indices[i]], lines[i]);
                 }
-            }));
+            });
         }
 
         /// <summary>
@@ -302,11 +302,11 @@ namespace GalvoLin.Src.Main
             {
                 // Each line is added in its own UI call. The lambda captures the foreach variable,
                 // which C# 5 and later scope per iteration.
-                GoToUIThread(new Action(() =>
+                GoToUIThread(() =>
                 {
                     DataRow row = CreateCacheRow(line);
                     cache.Rows.Add(row);
-                }));
+                });
             }
         }
 
@@ -316,16 +316,16 @@ namespace GalvoLin.Src.Main
             // indices still to be removed. For example, deleting {2,5} removes 5 first and then 2.
             foreach (int index in e.IndexArray.OrderByDescending(x => x))
             {
-                GoToUIThread(new Action(() =>
+                GoToUIThread(() =>
                 {
                     cache.Rows.Remove(cache.DefaultView[index].Row);
-                }));
+                });
             }
         }
 
         private void CsvBuf_CsvColsChanged(object sender, CsvColsChangedEventArgs e)
         {
-            GoToUIThread(new Action(() =>
+            GoToUIThread(() =>
             {
                 // Adds 1 for the timestamp column. New columns are added with empty names and
                 // styled again, while surplus columns are dropped from the end.
@@ -344,7 +344,7 @@ namespace GalvoLin.Src.Main
                 {
                     cache.Columns.RemoveAt(cache.Columns.Count - 1);
                 }
-            }));
+            });
         }
 
         //
@@ -481,11 +481,11 @@ namespace GalvoLin.Src.Main
         //event 定義
         //
 
-        public event EventHandler AtachReady;
+        public event EventHandler AttachReady;
 
-        private void OnAtachReady()
+        private void OnAttachReady()
         {
-            AtachReady?.Invoke(this, EventArgs.Empty);
+            AttachReady?.Invoke(this, EventArgs.Empty);
         }
     }
 }

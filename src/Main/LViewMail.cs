@@ -68,18 +68,18 @@ namespace GalvoLin.Src.Main
             {
                 foreach (var mail in mailBuf.GetEnum())
                 {
-                    GoToUIThread(new Action(() =>
+                    GoToUIThread(() =>
                     {
                         Items.Add(CreateListViewItem(mail));
-                    }));
+                    });
                 }
 
-                GoToUIThread(new Action(() =>
+                GoToUIThread(() =>
                 {
                     // The sorter is set after all items are in, so it sorts once rather than on
                     // every add.
                     ListViewItemSorter = new MyComparer();
-                }));
+                });
 
                 //最後のアイテムを選択状態にする
                 SelectLastItem();
@@ -131,7 +131,7 @@ namespace GalvoLin.Src.Main
             // is being enumerated.
             ListViewItem[] items = SelectedItems.Cast<ListViewItem>().ToArray();
 
-            //削除処理中に DeleteItem イベントが発生するため一時的にフックをはずす -----
+            //削除処理中に ItemDeleted イベントが発生するため一時的にフックをはずす -----
             AttachedMailBuf.ItemDeleted -= MailBuf_ItemDeleted;
             BeginUpdate();
             await Task.Run(() =>
@@ -141,18 +141,18 @@ namespace GalvoLin.Src.Main
                 foreach (var li in items)
                 {
                     //ListView から削除
-                    GoToUIThread(new Action(() => li.Remove()));
+                    GoToUIThread(() => li.Remove());
 
                     // The Tag is still readable after the item is removed, so the MailItem can be
                     // collected afterwards.
                     mails.Add(GetMailItem(li));
                 }
 
-                GoToUIThread(new Action(() =>
+                GoToUIThread(() =>
                 {
                     if (Items.Count > 0)
                     {
-                        //フォーカスアイテムを選択状態とース（フォーカスが削除済みなら最後のアイテム）
+                        //フォーカスアイテムを選択状態とする（フォーカスが削除済みなら最後のアイテム）
                         ListViewItem li = FocusedItem ?? Items[Items.Count - 1];
                         li.Focused = true;
                         li.EnsureVisible();
@@ -162,7 +162,7 @@ namespace GalvoLin.Src.Main
                     {
                         txtBody.Text = "";
                     }
-                }));
+                });
                 //buffer（メモリ） から削除
                 AttachedMailBuf.Del(mails.ToArray());
                 AttachedMailBuf.Save(true);
@@ -175,7 +175,7 @@ namespace GalvoLin.Src.Main
         /// </summary>
         public void SelectLastItem()
         {
-            GoToUIThread(new Action(() =>
+            GoToUIThread(() =>
             {
                 if (Items.Count > 0)
                 {
@@ -184,7 +184,7 @@ namespace GalvoLin.Src.Main
                     li.Focused = true;
                     li.Selected = true;
                 }
-            }));
+            });
         }
         /// <summary>
         /// The body text is refreshed only when the updated mail is the focused one, so another
@@ -320,15 +320,15 @@ namespace GalvoLin.Src.Main
 
         private void MailBuf_ItemAdded(object sender, MailBufEventArgs e)
         {
-            GoToUIThread(new Action(() =>
+            GoToUIThread(() =>
             {
                 // Clears the selection first, so after a batch add only the last added mail ends
                 // up selected.
                 SelectedItems.Clear();
-            }));
+            });
             foreach (MailItem mail in e.Mails)
             {
-                GoToUIThread(new Action(() =>
+                GoToUIThread(() =>
                 {
                     var li = Items.Add(CreateListViewItem(mail));
                     // Sorts after each add so the new item takes its send-time place before it is
@@ -337,7 +337,7 @@ namespace GalvoLin.Src.Main
                     li.EnsureVisible();
                     li.Focused = true;
                     li.Selected = true;
-                }));
+                });
             }
         }
 
@@ -345,7 +345,7 @@ namespace GalvoLin.Src.Main
         {
             foreach (MailItem mail in e.Mails)
             {
-                GoToUIThread(new Action(() =>
+                GoToUIThread(() =>
                 {
                     // The item may already have been removed, for example by another handler, so a
                     // missing item is skipped.
@@ -354,7 +354,7 @@ namespace GalvoLin.Src.Main
                     {
                         li.Remove();
                     }
-                }));
+                });
             }
         }
 

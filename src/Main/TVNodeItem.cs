@@ -60,11 +60,10 @@ namespace GalvoLin.Src.Main
         /// <param name="item">通報アイテム</param>
         private void Update(CAMItem item)
         {
-            var name = Text;
+            var beforeText = Text;
             var text = string.Format("CAM [{0:X4}] {1}", item.SerialNum, item.Name);
-            // Text is assigned only when it differs, which avoids needless tree repaints. The
-            // colour check below follows the same pattern.
-            if (name != text)
+            // Text is assigned only when it differs, which avoids needless tree repaints.
+            if (beforeText != text)
             {
                 Text = text;
             }
@@ -143,9 +142,9 @@ namespace GalvoLin.Src.Main
         /// <param name="item">通報アイテム</param>
         private void Update(SOLTENIAItem item)
         {
-            var name = Text;
+            var beforeText = Text;
             var text = string.Format("SOLTENIA [{0:X4}] {1}", item.SerialNum, item.Name);
-            if (name != text)
+            if (beforeText != text)
             {
                 Text = text;
             }
@@ -233,9 +232,9 @@ namespace GalvoLin.Src.Main
         /// <param name="item">通報アイテム</param>
         private void Update(DTKItem item)
         {
-            var name = Text;
+            var beforeText = Text;
             var text = string.Format("DTK [{0:X4}] {1}", item.SerialNum, item.Name);
-            if (name != text)
+            if (beforeText != text)
             {
                 Text = text;
             }
@@ -332,9 +331,9 @@ namespace GalvoLin.Src.Main
         /// <param name="item">通報アイテム</param>
         private void Update(HUBItem item)
         {
-            var name = Text;
+            var beforeText = Text;
             var text = string.Format("HUB{0} [{1:X4}]", item.LinkPath.HUBNum, item.SerialNum);
-            if (name != text)
+            if (beforeText != text)
             {
                 Text = text;
             }
@@ -423,9 +422,9 @@ namespace GalvoLin.Src.Main
         /// <param name="item">通報アイテム</param>
         private void Update(RPTItem item)
         {
-            var name = Text;
+            var beforeText = Text;
             var text = string.Format("{0} [{1:X4}] {2}", item.Product, item.SerialNum, item.Name);
-            if (name != text)
+            if (beforeText != text)
             {
                 Text = text;
             }
@@ -477,7 +476,7 @@ namespace GalvoLin.Src.Main
         {
             item.NameChanged += TMItem_NameChanged;
             item.ItemUpdated += TMItem_ItemUpdated;
-            item.StatusFixed += TMItem_UpdateFlagFixed;
+            item.StatusFixed += TMItem_StatusFixed;
             item.LinkChanged += TMItem_LinkChanged;
             this.Item = item;
             OrderID = GetOrderID(item);
@@ -520,7 +519,7 @@ namespace GalvoLin.Src.Main
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void TMItem_UpdateFlagFixed(object sender, EventArgs e)
+        private void TMItem_StatusFixed(object sender, EventArgs e)
         {
             GoToUIThread(() =>
             {
@@ -554,7 +553,7 @@ namespace GalvoLin.Src.Main
         private void Update(TMItem item)
         {
             // テキスト更新
-            var before = this.Text;
+            var beforeText = this.Text;
             var text = "";
             if (item.LinkPath.IsLink)
             {
@@ -569,13 +568,13 @@ namespace GalvoLin.Src.Main
                 text = string.Format("[{0:D6}]{1} {2}",
                     item.SerialNum, item.Block, item.Name);
             }
-            if (before != text)
+            if (beforeText != text)
             {
                 Text = text;
             }
 
             // 稼働状態
-            var before2 = this.ForeColor;
+            var before = this.ForeColor;
             var ecolor = Color.Black;
             // Unlike the other node types, Enabled is not checked here, so a disabled logger is
             // drawn by link and update state alone.
@@ -584,7 +583,7 @@ namespace GalvoLin.Src.Main
                 // リンク先が未稼働
                 ecolor = Color.Silver;
             }
-            if (before2 != ecolor)
+            if (before != ecolor)
             {
                 ForeColor = ecolor;
             }

@@ -271,9 +271,9 @@ namespace GalvoLin.Src.Main
             itemRoot.Nodes.Clear();
             foreach (TVNodeBase node in nodes)
             {
-                Type type2 = node.GetType();
-                if (type2 == typeof(TVNodeCAMItem     )) AddSort(itemRoot, node as TVNodeCAMItem     );
-                if (type2 == typeof(TVNodeSOLTENIAItem     )) { AddSort(itemRoot, node as TVNodeSOLTENIAItem     );  dtus.Add(node as TVNodeSOLTENIAItem); }
+                Type nodeType = node.GetType();
+                if (nodeType == typeof(TVNodeCAMItem     )) AddSort(itemRoot, node as TVNodeCAMItem     );
+                if (nodeType == typeof(TVNodeSOLTENIAItem     )) { AddSort(itemRoot, node as TVNodeSOLTENIAItem     );  dtus.Add(node as TVNodeSOLTENIAItem); }
                 // Text is assigned to itself after each node is reinserted, which makes the node
                 // re-apply its own text now that it is attached to the tree again.
                 node.Text = node.Text;
@@ -736,7 +736,7 @@ namespace GalvoLin.Src.Main
         }
         #endregion // Attach
 
-        #region ResigerEvent
+        #region RegisterEvent
 
         private void RegisterEvent(CAMList  list)
         {
