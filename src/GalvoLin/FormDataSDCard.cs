@@ -124,8 +124,7 @@ namespace GalvoLin
             }
             catch (Exception)
             {
-                // 31文字未満のヘッダ行（SectionParseException）、8文字未満の観測データ行
-                // （ArgumentOutOfRangeException）、読み込みエラー（IOException など）
+                // 31文字未満のヘッダ行（SectionParseException）、読み込みエラー（IOException など）
                 return null;
             }
         }

@@ -279,9 +279,9 @@ namespace GalvoLin
                 asyncMan.IsRunning)
             {
                 // Only a close the user starts asks for confirmation here. Closes raised by
-                // Windows shutdown, the task manager or code skip this prompt but still reach the
-                // cancel request below, so a running job is always asked to stop before the save
-                // steps in FormClosed.
+                // Windows shutdown, the task manager or Application.Exit skip this prompt but
+                // still reach the cancel request below, so a running job is always asked to stop
+                // before the save steps in FormClosed.
                 DialogResult r = MsgBoxEx.ShowConfirmNoDlg(this,
                     "現在実行中の処理があります。\r\n" +
                     "このまま強制的に終了してもよろしいですか？",
@@ -545,7 +545,7 @@ namespace GalvoLin
 
         /// <summary>
         /// Saved only when the name changed or the dialog reports deleted errors. A null
-        /// DeletedErros means no errors were removed.
+        /// DeletedErrors means no errors were removed.
         /// </summary>
         private void ShowPropertySOLTENIAItem(SOLTENIAItem soltenia)
         {
@@ -560,7 +560,7 @@ namespace GalvoLin
             {
                 // 変更があった場合のみ保存する
                 if (soltenia.Name != dlg.SOLTENIAName ||
-                    dlg.DeletedErros != null)
+                    dlg.DeletedErrors != null)
                 {
                     // 無線通信端末名称
                     if (soltenia.Name != dlg.SOLTENIAName)
@@ -569,9 +569,9 @@ namespace GalvoLin
                         soltenia.OnNameChanged();
                     }
                     // エラー情報
-                    if (dlg.DeletedErros != null)
+                    if (dlg.DeletedErrors != null)
                     {
-                        foreach (SnetError err in dlg.DeletedErros)
+                        foreach (SnetError err in dlg.DeletedErrors)
                         {
                             soltenia.SnetErrors.Del(err);
                         }
@@ -665,7 +665,7 @@ namespace GalvoLin
                 // 変更があった場合のみ保存する
                 if (tm.Name != dlg.TMName)
                 {
-                    // 無線通信端末名称
+                    // データロガー名称
                     if (tm.Name != dlg.TMName)
                     {
                         tm.Name = dlg.TMName;
@@ -1254,10 +1254,10 @@ namespace GalvoLin
         private async void AutoRecvTimer_CallUp(object sender, EventArgs e)
         {
             // メンテナンス中なら処理を抜ける
-            SleepChecker cSleepChecker = new SleepChecker(Sys.Instance.SysDir);
+            SleepChecker sleepChecker = new SleepChecker(Sys.Instance.SysDir);
             // The maintenance check comes before the busy check and before the lock, so the status
             // bar shows the maintenance notice even while another job runs.
-            if (cSleepChecker.IsNowSleep)
+            if (sleepChecker.IsNowSleep)
             {
                 cStatusLabel.Text = "メンテナンス中のため自動受信停止中・・・";
                 return;
@@ -1452,7 +1452,7 @@ namespace GalvoLin
                 CancellationToken ct = asyncMan.GetCancellationToken();
                 await asyncMan.RunAsync(() =>
                 {
-                    smtp.Send(mails.ToArray(), ct);
+                    smtp.Send(mails, ct);
                 });
 
                 // 結果を表示する
@@ -1664,7 +1664,7 @@ namespace GalvoLin
         {
             autoRecvTimer.IsLock = true;
 
-            // The SOLTENIA is not checked for null here either. The command is enabled only while a
+            // The SOLTENIA is not checked for null here. The command is enabled only while a
             // parent SOLTENIA exists, and the SOLTENIA is also needed after a successful send to record the
             // mail and RemoteID.
             SOLTENIAItem soltenia = cTViewMain.GetParentSOLTENIAItem();
@@ -1845,7 +1845,6 @@ namespace GalvoLin
             if (result == DialogResult.Yes)
             {
                 String strFolder = Environment.GetFolderPath(Environment.SpecialFolder.Startup);
-                String strExe = Path.GetFileNameWithoutExtension(Application.ExecutablePath);
 
                 // The shell COM object is created late-bound from its CLSID and used through
                 // dynamic, so only IWshShortcut needs a typed reference. The shortcut name is

@@ -19,7 +19,7 @@ namespace GalvoLin
         /// <summary>
         /// 削除された通信エラー。一つも削除していなければ null。
         /// </summary>
-        public IEnumerable<SnetError> DeletedErros => deleted.Count == 0 ? null : deleted;
+        public IEnumerable<SnetError> DeletedErrors => deleted.Count == 0 ? null : deleted;
 
         private readonly List<SnetError> deleted = new List<SnetError>();
 

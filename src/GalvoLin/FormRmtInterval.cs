@@ -97,11 +97,11 @@ namespace GalvoLin
             InitListView(connectedTMs);
 
             // DPI値を反映
-            foreach (ColumnHeader li in cLView.Columns)
+            foreach (ColumnHeader column in cLView.Columns)
             {
                 // Widths are scaled once here and truncated to int; for example, 120 at 1.5
                 // becomes 180. Running this again would compound the scaling.
-                li.Width = (int)(li.Width * Sys.Instance.DpiScale);
+                column.Width = (int)(column.Width * Sys.Instance.DpiScale);
             }
 
             // 各UIの状態更新
@@ -205,10 +205,10 @@ namespace GalvoLin
             }
 
             // 確認ダイアログを表示
-            var da = MsgBoxEx.ShowConfirmNoDlg(this, "遠隔制御メールを送信します。\r\nよろしいですか？", "遠隔制御メール送信");
+            var result = MsgBoxEx.ShowConfirmNoDlg(this, "遠隔制御メールを送信します。\r\nよろしいですか？", "遠隔制御メール送信");
 
             // ダイアログが「はい」以外の押し下げた場合
-            if (da != DialogResult.Yes) { return; }
+            if (result != DialogResult.Yes) { return; }
 
             // 遠隔制御メールを作成
             CreateRemoteMail();
@@ -330,13 +330,11 @@ namespace GalvoLin
             // An empty Block means Normal and anything else means Multi. The type comes from the
             // first TMItem seen for that serial. It is set before any interval, so the IntervalB
             // setter already knows whether to show its column.
-            var lvTM = new ListViewTMItem
+            return new ListViewTMItem
             {
                 TMType = tm.Block == "" ? TMType.Normal : TMType.Multi,
                 SerialNum = tm.SerialNum,
             };
-
-            return lvTM;
         }
 
         /// <summary>
@@ -424,7 +422,7 @@ namespace GalvoLin
                 {
                     // For Tuzuki the mode is always sent as 2 and the hour as 24, whatever
                     // StartHour holds. Every other mode sends its enum value and StartHour.
-                    int smode = li.StartMode == TMStartMode.Tuzuki ? 2 : (int)li.StartMode;
+                    int smode = li.StartMode == TMStartMode.Tuzuki ? (int)TMStartMode.Tuzuki : (int)li.StartMode;
                     int shour = li.StartMode == TMStartMode.Tuzuki ? 24 : li.StartHour;
 
                     // This writes one line per checked logger. For example, serial 123, Normal,
@@ -438,7 +436,7 @@ namespace GalvoLin
             body.AppendLine("> --- CMD END ---");
 
             // メールアイテムを作成
-            var mail = new MailItem
+            RemoteMail = new MailItem
             {
                 MailType = MailType.Send,
                 From = FromAddress,
@@ -447,8 +445,6 @@ namespace GalvoLin
                 Body = body.ToString(),
                 SendTime = DateTime.Now,
             };
-
-            RemoteMail = mail;
         }
 
         /// <summary>
@@ -489,17 +485,15 @@ namespace GalvoLin
             }
 
             // メールアイテムを作成
-            var mail = new MailItem
+            SendedMail = new MailItem
             {
                 MailType = MailType.Send,
                 From = FromAddress,
                 ToList = new[] { SOLTENIAMailAddress },
-                Subject = $"遠隔制御メール インターバル変更",
+                Subject = "遠隔制御メール インターバル変更",
                 Body = infosb.ToString(),
                 SendTime = DateTime.Now,
             };
-
-            SendedMail = mail;
         }
 
         /// <summary>
@@ -880,8 +874,7 @@ namespace GalvoLin
                 set
                 {
                     // For example, 123 shows "No.000123".
-                    var disp = string.Format("No.{0:D6}", value);
-                    SubItems[1].Text = disp;
+                    SubItems[1].Text = string.Format("No.{0:D6}", value);
                     snum = value;
                 }
             }

@@ -61,9 +61,9 @@ namespace GalvoLin
             }
 
             // DPI値を反映
-            foreach (ColumnHeader li in cLView.Columns)
+            foreach (ColumnHeader column in cLView.Columns)
             {
-                li.Width = (int)(li.Width * Sys.Instance.DpiScale);
+                column.Width = (int)(column.Width * Sys.Instance.DpiScale);
             }
         }
 
@@ -97,10 +97,10 @@ namespace GalvoLin
             }
 
             // 確認ダイアログを表示
-            var da = MsgBoxEx.ShowConfirmNoDlg(this, "遠隔制御メールを送信します。\r\nよろしいですか？", "遠隔制御メール送信");
+            var result = MsgBoxEx.ShowConfirmNoDlg(this, "遠隔制御メールを送信します。\r\nよろしいですか？", "遠隔制御メール送信");
 
             // ダイアログが「はい」以外の押し下げた場合
-            if (da != DialogResult.Yes) { return; }
+            if (result != DialogResult.Yes) { return; }
 
             // 遠隔制御メールを作成
             CreateRemoteMail();

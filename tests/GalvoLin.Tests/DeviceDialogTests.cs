@@ -63,13 +63,13 @@ namespace GalvoLin.Tests
                     FormDriver.Find<Button>(dlg, "btnOK").PerformClick();
                 });
                 Assert.Equal(DialogResult.OK, dlg.DialogResult);
-                Assert.Same(second, Assert.Single(dlg.DeletedErros));
+                Assert.Same(second, Assert.Single(dlg.DeletedErrors));
 
                 var none = new FormPropertySOLTENIA();
                 none.SetProperty(soltenia);
                 FormDriver.ShowDialog(none, () => FormDriver.Find<Button>(none, "btnOK").PerformClick());
                 Assert.Equal(DialogResult.OK, none.DialogResult);
-                Assert.Null(none.DeletedErros);
+                Assert.Null(none.DeletedErrors);
             }
         }
 
