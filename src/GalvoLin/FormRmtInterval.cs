@@ -420,9 +420,9 @@ namespace GalvoLin
                 body.AppendLine("#TmSd.");
                 foreach (ListViewTMItem li in cLView.CheckedItems)
                 {
-                    // For Tuzuki the mode is always sent as 2 and the hour as 24, whatever
-                    // StartHour holds. Every other mode sends its enum value and StartHour.
-                    int smode = li.StartMode == TMStartMode.Tuzuki ? (int)TMStartMode.Tuzuki : (int)li.StartMode;
+                    // Every mode sends its enum value (Tuzuki is 2). For Tuzuki the hour is always
+                    // 24, whatever StartHour holds; every other mode sends StartHour.
+                    int smode = (int)li.StartMode;
                     int shour = li.StartMode == TMStartMode.Tuzuki ? 24 : li.StartHour;
 
                     // This writes one line per checked logger. For example, serial 123, Normal,

@@ -68,7 +68,8 @@ namespace GalvoLin.Src.IO.MailIO
             try
             {
                 var src = obj.MailItem.AttachedFiles[0].LocalPath;
-                // The name is the serial in 4-digit hex plus a timestamp, for example 001A.240105093000.jpg.
+                // The name is the serial in 4-digit hex plus a timestamp, for example
+                // 001A.240105093000.jpg.
                 // Because of this format, name order equals time order within a year prefix, which
                 // Compact relies on.
                 var fileName = string.Format("{0:X4}.{1:yyMMddHHmmss}.jpg", obj.SerialNum, obj.CreateTime);
